@@ -25,7 +25,8 @@ namespace Install.Resume {
 			try {
 				var dir = string.Empty;
 				var Proc = Process.GetProcessById((int)ProcessId);
-				Proc.WaitForExit();
+				// Mono's WaitForExit returns at once for a process this program did not start: poll instead.
+				while (!Proc.HasExited) Thread.Sleep(500);
 				dir = Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase);
 				
 				//Fix file:\\ , file:\ or file:/ protocol
