@@ -37,4 +37,23 @@ namespace DSM.Wizard.DLL
         private bool _bIsSelected;
         #endregion
     }
+
+    /// <summary>
+    /// Carries the domain added to or removed from the selected list; its bIsSelected is the new state.
+    /// </summary>
+    public class sxDeleteDomainEventArgs : EventArgs
+    {
+        public sxDSMDomain oDomain
+        {
+            get { return _oDomain; }
+        }
+        public sxDeleteDomainEventArgs(sxDSMDomain oDomain)
+        {
+            _oDomain = oDomain;
+        }
+        #region private fields
+
+        private sxDSMDomain _oDomain;
+        #endregion
+    }
 }

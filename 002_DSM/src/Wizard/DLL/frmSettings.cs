@@ -1,7 +1,7 @@
 using System;
 using System.Windows.Forms;
 using DevComponents.DotNetBar;
-using SmartX.Servers;
+using CalnoRix.Servers;
 using DSM.Core;
 
 namespace DSM.Wizard.DLL
@@ -117,7 +117,7 @@ namespace DSM.Wizard.DLL
                 }
 
                 sxDSMDataBase.SetInterval(_oManager.oSEncryptor.Decrypt(_oManager.sConnectionString), ucPageSchedule1.sIntervals);
-                sxDSMDataBase.ExecSPNonQuery(_oManager.oSEncryptor.Decrypt(_oManager.sConnectionString), "usp_CopyTblSettingsToTemp");
+                sxDSMDataBase.ExecSPNonQuery(_oManager.oSEncryptor.Decrypt(_oManager.sConnectionString), "usp_CopyTblSettingsToTemp", null);
 
                 sxDSMDataBase.CopyTblDomains(_oManager.oSEncryptor.Decrypt(_oManager.sConnectionString));
             }

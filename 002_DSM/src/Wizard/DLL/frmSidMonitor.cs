@@ -64,7 +64,7 @@ namespace DSM.Wizard.DLL
             {
                 try
                 {
-                    _oManager = new sxDSMManager(null, e_ApplicationType.eWizard);
+                    _oManager = new sxDSMManager(null, e_ApplicationType.Wizard);
                     String sConString = (sxDSMDataBase.GetConnectionStringFromReg());
                     // The registry value is decrypted only to test it. An empty result is treated
                     // as "not configured", and the encrypted form is what gets kept.
@@ -136,7 +136,7 @@ namespace DSM.Wizard.DLL
             // connection page is initialised last.
             try
             {
-                _oManager = new sxDSMManager(null, e_ApplicationType.eWizard);
+                _oManager = new sxDSMManager(null, e_ApplicationType.Wizard);
                 String sConString = (sxDSMDataBase.GetConnectionStringFromReg());
                 if (String.IsNullOrEmpty(_oManager.oSEncryptor.Decrypt(sConString)))
                 {
@@ -306,7 +306,7 @@ namespace DSM.Wizard.DLL
                 }
                 if (iDomainsPage < _lSelectedDomains.Count)
                 {
-                    ucPageImpersonate1.Init(_lSelectedDomains[iDomainsPage]);
+                    ucPageImpersonate1.Init(_lSelectedDomains[iDomainsPage], _oManager);
                     e.Cancel = true;
                     _bRemoved = false;
                     return;
