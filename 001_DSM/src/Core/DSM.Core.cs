@@ -11,11 +11,8 @@ namespace DSM.Core
     using System.Security.AccessControl;
 
     using Microsoft.Win32;
-    using CalnoRix.Core.BusinessLogic;
 
     using DSM.Service;
-    using CalnoRix.Core.DataAccess;
-	using CalnoRixAppLicense;
 
     /// <summary>
     /// Installs, starts, stops and uninstalls the monitor service and keeps its server, account and

@@ -186,10 +186,7 @@ namespace DSM.Core
                     for (int i = 1; i <= hours.Length; i++)
                     {
                         DbParameter oPram1 = sxDBAccess.CreateParam(eDBType.SQLServer,"@IntervalNum", eDBFieldType.Byte, 1, ParameterDirection.Input, i);
-                        // The time string is sent with the Byte field type and a size of 10, which
-                        // differs from SetIntervalTemp. Any change here must keep the stored
-                        // procedure's parameter type in mind.
-                        DbParameter oParam2 = sxDBAccess.CreateParam(eDBType.SQLServer,"@IntervalTime", eDBFieldType.Byte, 10, ParameterDirection.Input, hours[i - 1]);
+                        DbParameter oParam2 = sxDBAccess.CreateParam(eDBType.SQLServer,"@IntervalTime", eDBFieldType.String, 10, ParameterDirection.Input, hours[i - 1]);
                         List<DbParameter> lParams = new List<DbParameter>();
                         lParams.Add(oPram1);
                         lParams.Add(oParam2);
@@ -305,7 +302,7 @@ namespace DSM.Core
                 {
                     if (bLogVerbose)
                     {
-                        sxDSMEventLogManager.WriteLog(e_InfoMessages.WARNING_no_domains_found.GetHashCode(), sxDSMEventLogManager.e_EvntLevels.Warning, 
+                        sxDSMEventLogManager.WriteLog(e_InfoMessages.WARNING_no_domains_found.GetHashCode(), sxDSMEventLogManager.e_EvntLevels.WARNING, 
                             "Class: " + MethodBase.GetCurrentMethod().ReflectedType.FullName,
                             "Function: " + MethodBase.GetCurrentMethod().ToString()
                             );
@@ -412,7 +409,7 @@ namespace DSM.Core
                 {
                     if (bLogVerbose)
                     {
-                        sxDSMEventLogManager.WriteLog(e_InfoMessages.WARNING_no_domains_found.GetHashCode(), sxDSMEventLogManager.e_EvntLevels.Warning,
+                        sxDSMEventLogManager.WriteLog(e_InfoMessages.WARNING_no_domains_found.GetHashCode(), sxDSMEventLogManager.e_EvntLevels.WARNING,
                             "Class: " + MethodBase.GetCurrentMethod().ReflectedType.FullName,
                             "Function: " + MethodBase.GetCurrentMethod().ToString()
                             );

@@ -281,7 +281,7 @@ namespace DSM.Core
 
                 // This entry is always written, with no verbose check, so oEventLogManager must
                 // not be null here.
-                _oManager.oEventLogManager.LogEntry(100, sxDSMEventLogManager.e_EvntLevels.LEVEL1, new string[] { "Found '" + oDomainComputersCache.dictObjectsCache.Count + "' objects in domain '" + _oDomain.DomainName + "' using filter '" + _sLDAPFilter +"'." });
+                _oManager.oEventLogManager.LogEntry(100, sxDSMEventLogManager.e_EvntLevels.INFORMATION, new string[] { "Found '" + oDomainComputersCache.dictObjectsCache.Count + "' objects in domain '" + _oDomain.DomainName + "' using filter '" + _sLDAPFilter +"'." });
   
                 if (_bImpersonated && _bIsSelected)
                 {
@@ -306,7 +306,7 @@ namespace DSM.Core
                         if (!string.IsNullOrEmpty(oComputer.sComputerName))
                         {
                             _lComputers.Add(oComputer);
-                            if (_oManager.eAppType != e_DSMMode.DESKTOP)
+                            if (_oManager.eAppType != e_ApplicationType.Console)
                             {
                                 oComputer.WriteToDB(_oManager.sConnectionString);
                             }
@@ -371,7 +371,7 @@ namespace DSM.Core
                     if (_bUseLogging)
                     {
                         _oManager.oEventLogManager.LogEntry((int)e_InfoMessages.WARNING_DomainDoesNotContainsAnyComputer,
-                            sxDSMEventLogManager.e_EvntLevels.LEVEL2,
+                            sxDSMEventLogManager.e_EvntLevels.WARNING,
                             string.Format("Domain {0} Does not contains any computers available.", sDomainName));
                     }
                     return;
@@ -427,7 +427,7 @@ namespace DSM.Core
                 if (_bUseLogging)
                 {
                     _oManager.oEventLogManager.LogEntry((int)e_InfoMessages.ERROR_CannotGetSids,
-                        sxDSMEventLogManager.e_EvntLevels.LEVEL3,
+                        sxDSMEventLogManager.e_EvntLevels.ERROR,
                         _sLastError);
                 }
                 return;

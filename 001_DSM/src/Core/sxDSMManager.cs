@@ -106,8 +106,8 @@ namespace DSM.Core
                 {                                         //the only responsabiligty to encrypt the connection string.
 
                     _oProductLicense = sxProductLicense.CreateProductLicense(
-                                    e_CalnoRixProducts.DuplicateSIDsMonitor,
-                                    FendaZa.e_EvaluationType.Unlimited,
+                                    e_CalnoRixProducts.DSM,
+                                    FendaZa.e_EvaluationType.EVAL_LIMIT_BY_FUNCTIONS,
                                     null,
                                     null,
                                     null,
@@ -148,7 +148,7 @@ namespace DSM.Core
                 if ((string.IsNullOrEmpty(_oSEncryptor.sKey) || string.IsNullOrEmpty(_oSEncryptor.sVector)))
                 {
                     if (_bUseLoggin) { _oEventLogManager.LogEntry((int)e_InfoMessages.ERROR_Key_Or_Vector_Cannot_Be_Null,
-                                                                  sxDSMEventLogManager.e_EvntLevels.Error,
+                                                                  sxDSMEventLogManager.e_EvntLevels.ERROR,
                                                                   new string[] { "Key or vector cannot be empty." }); }
 
                     throw new Exception(Resources.Error_CannotEncrypt);
@@ -163,7 +163,7 @@ namespace DSM.Core
                 {
                     string sError = _sLastError;
                     _oEventLogManager.LogEntry((int)e_InfoMessages.ERROR_could_not_create_sxManager_Object,
-                                               sxDSMEventLogManager.e_EvntLevels.Error, 
+                                               sxDSMEventLogManager.e_EvntLevels.ERROR, 
                                                new string[]{sError});
                 }
                 throw new Exception(_sLastError);
@@ -184,7 +184,7 @@ namespace DSM.Core
             catch (Exception ex)
             {
                 if (_bUseLoggin) { _oEventLogManager.LogEntry((int)e_InfoMessages.ERRO_CouldNot_CreateOSql_Or_OsettingsObjs,
-                                                              sxDSMEventLogManager.e_EvntLevels.Error, 
+                                                              sxDSMEventLogManager.e_EvntLevels.ERROR, 
                                                               new string[] { "Couln't create sql or settings object.", ex.Message }); }
                 _sLastError = ex.Message;
                 throw new Exception("An unexpected error occurred while trying to create sql settings object." + Environment.NewLine + ex.Message);
@@ -478,7 +478,7 @@ namespace DSM.Core
         {
             try
             {
-                _sConnectionString = _oSEncryptor.Decrypt(sxDSMDataBase.GetConnectionStringFromReg());
+                _sConnectionString = sxDSMDataBase.GetConnectionStringFromReg();
             }
             catch
             {
@@ -588,7 +588,7 @@ namespace DSM.Core
                     _oEventLogManager.LogEntry("An unexpected error occurred while trying to run the service." 
                                                 + Environment.NewLine + ex.Message);
                     _oEventLogManager.LogEntry((int)e_InfoMessages.ERROR_CouldntRunTheService,
-                                                sxDSMEventLogManager.e_EvntLevels.Error, 
+                                                sxDSMEventLogManager.e_EvntLevels.ERROR, 
                                                 new string[] { "Couldnt Start the service correct." });
                 }
             }
