@@ -86,7 +86,7 @@ namespace DevComponents.DotNetBar
                 oImage = _oHoverImage;
 
             Image oOld = base.Image;
-            if (oImage != null && !_oImageFixedSize.IsEmpty && oImage.Size != _oImageFixedSize)
+            if (oImage != null && _oImageFixedSize.Width > 0 && _oImageFixedSize.Height > 0 && oImage.Size != _oImageFixedSize)
                 oImage = new Bitmap(oImage, _oImageFixedSize);
             base.Image = oImage;
 
