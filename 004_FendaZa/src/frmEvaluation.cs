@@ -4,8 +4,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using System.Threading;
 
-using License.Data;
-using License.Core;
 using DevComponents.DotNetBar;
 using System.Diagnostics;
 using DevComponents.DotNetBar.PresentationClasses;
@@ -735,8 +733,9 @@ namespace FendaZa
         private void frmEvaluation_FormClosing(object sender, FormClosingEventArgs e)
         {
             // Continue and a successful licence load set this flag before closing, so the
-            // application keeps running.
-            if (this._bOpenAppAfterClose)
+            // application keeps running. The closing that Application.Exit raises again finds
+            // bEvalFormClosed set and returns (Mono's Exit has no guard against re-entry).
+            if (this._bOpenAppAfterClose || _oProductLicense.bEvalFormClosed)
                 return;
 
             // This records on the licence object that the user dismissed the form without
