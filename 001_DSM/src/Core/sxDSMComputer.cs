@@ -4,19 +4,17 @@ using System.IO;
 using System.Drawing;
 using System.Management;
 using System.Diagnostics;
-using SmartX.DS;
+using CalnoRix.DS;
 using System.Threading;
 using DSM.Core.Properties;
 using System.DirectoryServices;
 using System.Net.NetworkInformation;
 using DSM.Service;
-using SmartX.Collections;
-using SmartX.DS.Cache;
-using SmartX.Utilities.System;
-using SmartX.Logs;
-using SmartX.Servers;
+using CalnoRix.Collections;
+using CalnoRix.DS.Cache;
+using CalnoRix.Servers;
 using Microsoft.Win32;
-using SmartX.DataBase;
+using CalnoRix.DataBase;
 
 
 namespace DSM.Core
@@ -545,60 +543,60 @@ namespace DSM.Core
                         {
                             _oManager.oEventLogManager.LogEntry(String.Format("Try to add [{0} := {1}] parameter to stored procedure usp_SetMachine ", "@MachineName", Convert.ToString(sCompName)));
                         }
-                        lstParameters.Add(sxDBAccess.CreateParam(eDBType.SQL_SERVER, "@MachineName", eDBFieldType.String, 50, System.Data.ParameterDirection.Input, sCompName));
+                        lstParameters.Add(sxDBAccess.CreateParam(eDBType.SQLServer, "@MachineName", eDBFieldType.String, 50, System.Data.ParameterDirection.Input, sCompName));
                         if (_bUseLogging && _oManager.oEventLogManager != null)
                         {
                             _oManager.oEventLogManager.LogEntry(String.Format("Try to add [{0} := {1}] parameter to stored procedure usp_SetMachine ", "@DomainName", (sDomainName)));
                         }
-                        lstParameters.Add(sxDBAccess.CreateParam(eDBType.SQL_SERVER, "@DomainName", eDBFieldType.String, 50, System.Data.ParameterDirection.Input, sDomainName));
+                        lstParameters.Add(sxDBAccess.CreateParam(eDBType.SQLServer, "@DomainName", eDBFieldType.String, 50, System.Data.ParameterDirection.Input, sDomainName));
                         if (_bUseLogging && _oManager.oEventLogManager != null)
                         {
                             _oManager.oEventLogManager.LogEntry(String.Format("Try to add [{0} := {1}] parameter to stored procedure usp_SetMachine ", "@LastConnectionAttempt", Convert.ToString(_dtLastConnctionAttempt)));
                         }
-                        lstParameters.Add(sxDBAccess.CreateParam(eDBType.SQL_SERVER, "@LastConnectionAttempt", eDBFieldType.DataTime, System.Data.ParameterDirection.Input, _dtLastConnctionAttempt));
+                        lstParameters.Add(sxDBAccess.CreateParam(eDBType.SQLServer, "@LastConnectionAttempt", eDBFieldType.DateTime, System.Data.ParameterDirection.Input, _dtLastConnctionAttempt));
                         if (_bUseLogging && _oManager.oEventLogManager != null)
                         {
                             _oManager.oEventLogManager.LogEntry(String.Format("Try to add [{0} := {1}] parameter to stored procedure usp_SetMachine ", "@LastSuccesfulConnection", Convert.ToString(_dtLastSuccesfullConnection)));
                         }
-                        lstParameters.Add(sxDBAccess.CreateParam(eDBType.SQL_SERVER, "@LastSuccesfulConnection", eDBFieldType.DataTime, System.Data.ParameterDirection.Input, _dtLastSuccesfullConnection));
+                        lstParameters.Add(sxDBAccess.CreateParam(eDBType.SQLServer, "@LastSuccesfulConnection", eDBFieldType.DateTime, System.Data.ParameterDirection.Input, _dtLastSuccesfullConnection));
                         if (_bUseLogging && _oManager.oEventLogManager != null)
                         {
                             _oManager.oEventLogManager.LogEntry(String.Format("Try to add [{0} := {1}] parameter to stored procedure usp_SetMachine ", "@LastError", Convert.ToString(sLastError)));
                         }
                         // Int32.MaxValue is used as the size so long error texts, which can
                         // include stack of messages and process output, are not cut.
-                        lstParameters.Add(sxDBAccess.CreateParam(eDBType.SQL_SERVER, "@LastError", eDBFieldType.String, Int32.MaxValue , System.Data.ParameterDirection.Input, sLastError));
+                        lstParameters.Add(sxDBAccess.CreateParam(eDBType.SQLServer, "@LastError", eDBFieldType.String, Int32.MaxValue , System.Data.ParameterDirection.Input, sLastError));
                         if (_bUseLogging && _oManager.oEventLogManager != null)
                         {
                             _oManager.oEventLogManager.LogEntry(String.Format("Try to add [{0} := {1}] parameter to stored procedure usp_SetMachine ", "@MachineSid", Convert.ToString(sMachineSid)));
                         }
-                        lstParameters.Add(sxDBAccess.CreateParam(eDBType.SQL_SERVER, "@MachineSid", eDBFieldType.String, 70, System.Data.ParameterDirection.Input, sMachineSid));
+                        lstParameters.Add(sxDBAccess.CreateParam(eDBType.SQLServer, "@MachineSid", eDBFieldType.String, 70, System.Data.ParameterDirection.Input, sMachineSid));
                         if (_bUseLogging && _oManager.oEventLogManager != null)
                         {
                             _oManager.oEventLogManager.LogEntry(String.Format("Try to add [{0} := {1}] parameter to stored procedure usp_SetMachine ", "@MachineSusId", Convert.ToString(sMachineSusId)));
                         }
-                        lstParameters.Add(sxDBAccess.CreateParam(eDBType.SQL_SERVER, "@MachineSusId", eDBFieldType.String, 70, System.Data.ParameterDirection.Input, sMachineSusId));
+                        lstParameters.Add(sxDBAccess.CreateParam(eDBType.SQLServer, "@MachineSusId", eDBFieldType.String, 70, System.Data.ParameterDirection.Input, sMachineSusId));
                         if (_bUseLogging && _oManager.oEventLogManager != null)
                         {
                             _oManager.oEventLogManager.LogEntry(String.Format("Try to add [{0} := {1}] parameter to stored procedure usp_SetMachine ", "@LastLogonTime", Convert.ToString(_dtLastLogonTime)));
                         }
-                        lstParameters.Add(sxDBAccess.CreateParam(eDBType.SQL_SERVER, "@LastLogonTime", eDBFieldType.DataTime, System.Data.ParameterDirection.Input, _dtLastLogonTime));
+                        lstParameters.Add(sxDBAccess.CreateParam(eDBType.SQLServer, "@LastLogonTime", eDBFieldType.DateTime, System.Data.ParameterDirection.Input, _dtLastLogonTime));
                         if (_bUseLogging && _oManager.oEventLogManager != null)
                         {
                             _oManager.oEventLogManager.LogEntry(String.Format("Try to add [{0} := {1}] parameter to stored procedure usp_SetMachine ", "@OS", (sOS)));
                         }
-                        lstParameters.Add(sxDBAccess.CreateParam(eDBType.SQL_SERVER, "@OS", eDBFieldType.String, 70, System.Data.ParameterDirection.Input, sOS));
+                        lstParameters.Add(sxDBAccess.CreateParam(eDBType.SQLServer, "@OS", eDBFieldType.String, 70, System.Data.ParameterDirection.Input, sOS));
                         if (_bUseLogging && _oManager.oEventLogManager != null)
                         {
                             _oManager.oEventLogManager.LogEntry(String.Format("Try to add [{0} := {1}] parameter to stored procedure usp_SetMachine ", "@OSServicePack", Convert.ToString(sOSServicePack)));
                         }
-                        lstParameters.Add(sxDBAccess.CreateParam(eDBType.SQL_SERVER, "@OSServicePack", eDBFieldType.String, 50, System.Data.ParameterDirection.Input, sOSServicePack));
+                        lstParameters.Add(sxDBAccess.CreateParam(eDBType.SQLServer, "@OSServicePack", eDBFieldType.String, 50, System.Data.ParameterDirection.Input, sOSServicePack));
                         if (_bUseLogging && _oManager.oEventLogManager != null)
                         {
                             _oManager.oEventLogManager.LogEntry(String.Format("Try to add [{0} := {1}] parameter to stored procedure usp_SetMachine ", "@IsAccountEnabled", Convert.ToString(this.bIsAccountEnabled)));
                         }
-                        lstParameters.Add(sxDBAccess.CreateParam(eDBType.SQL_SERVER, "@IsAccountEnabled", eDBFieldType.Bool, System.Data.ParameterDirection.Input, this.bIsAccountEnabled));
-                        lstParameters.Add(sxDBAccess.CreateParam(eDBType.SQL_SERVER, "@SymmetricKeyName", eDBFieldType.String, 50, System.Data.ParameterDirection.Input, Resources.sSymmetricKeyName));
+                        lstParameters.Add(sxDBAccess.CreateParam(eDBType.SQLServer, "@IsAccountEnabled", eDBFieldType.Boolean, System.Data.ParameterDirection.Input, this.bIsAccountEnabled));
+                        lstParameters.Add(sxDBAccess.CreateParam(eDBType.SQLServer, "@SymmetricKeyName", eDBFieldType.String, 50, System.Data.ParameterDirection.Input, Resources.sSymmetricKeyName));
                         // Any failure here is caught below and only logged; the caller is not told
                         // that the write failed.
                         sxDSMDataBase.ExecEncryptNonQuery(_oManager, "usp_SetMachine", lstParameters);
@@ -822,7 +820,7 @@ namespace DSM.Core
             
             
             
-                SmartX.Servers.sxService oSusService = null;
+                CalnoRix.Servers.sxService oSusService = null;
                 bool bAlteredSusService = false;
                 ManualResetEvent oManualReset = oMRE as ManualResetEvent;
 
@@ -955,7 +953,7 @@ namespace DSM.Core
                             {
                                 _eveRefresh(this, null);
                             }
-                            var oCompSV = new SmartX.Servers.sxServiceCommands(this._sComputerName);
+                            var oCompSV = new CalnoRix.Servers.sxServiceCommands(this._sComputerName);
                             // The Windows Update service must be stopped before SusClientId is
                             // removed, or it can rewrite the old value.
                             oSusService = oCompSV.GetService("wuauserv");
@@ -965,7 +963,7 @@ namespace DSM.Core
                             }
                             if (oSusService != null)
                             {
-                                if (oSusService.eServiceState != SmartX.Servers.e_ServiceState.Stopped)
+                                if (oSusService.eServiceState != CalnoRix.Servers.e_ServiceState.stopped)
                                 {
                                     oCompSV.StopServiceAndWiat("wuauserv", 60000);
                                     // Records that this code stopped the service so the finally
@@ -1022,7 +1020,7 @@ namespace DSM.Core
                                     // Running and Paused are left alone; any other state is
                                     // started and bAlteredSusService cleared so finally does not
                                     // start it twice.
-                                    if (oSusService.eServiceState != SmartX.Servers.e_ServiceState.Running && oSusService.eServiceState != SmartX.Servers.e_ServiceState.Paused)
+                                    if (oSusService.eServiceState != CalnoRix.Servers.e_ServiceState.running && oSusService.eServiceState != CalnoRix.Servers.e_ServiceState.paused)
                                     {
                                         oCompSV.StartServiceAndWiat("wuauserv", 60000);
                                         bAllGood = true;

@@ -4,7 +4,7 @@ using System.Windows.Forms;
 
 namespace DSM.Console.DLL
 {
-    public partial class ucSchedule : SmartX.Controls.ucTemplate1
+    public partial class ucSchedule : CalnoRix.Controls.ucTemplate1
     {
         private DateTime _dtHour;
         public ucSchedule()
