@@ -672,6 +672,7 @@ namespace DSM.Core
                     oDB.ExecTextCommand(Resources.dbScriptSPGetDuplicatedEnc);
                     oDB.ExecTextCommand(Resources.dbScriptSPGetSelectedDomainsEnc);
                     oDB.ExecTextCommand(Resources.dbScriptSPCountMachinesEnc);
+                    oDB.ExecTextCommand(Resources.dbScriptSPDeleteMachineEnc);
                     oDB.ExecTextCommand(Resources.dbScriptSPGetUnselectedDomainsEnc);
                     oDB.ExecTextCommand(Resources.dbScriptSPResetDBEnc);
                     oDB.ExecTextCommand(Resources.dbScriptSPSelectDomainsTempEnc);
