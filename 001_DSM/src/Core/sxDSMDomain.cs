@@ -8,7 +8,6 @@ using CalnoRix.DS.Cache;
 using System.Threading;
 using System.Data.SqlClient;
 using CalnoRix;
-using CalnoRix.DS.Index;
 using CalnoRix.Users;
 using System.Net.NetworkInformation;
 using DSM.Service;
