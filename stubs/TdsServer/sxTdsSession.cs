@@ -35,6 +35,7 @@ namespace DSM.Stubs.TdsServer
         private MySqlTransaction _oTransaction;
         private long _lTransactionId;
         private int _iPacketSize = 4096;
+        private string _sLoginDatabase = string.Empty;
         #endregion
 
         #region Constructor
@@ -60,6 +61,13 @@ namespace DSM.Stubs.TdsServer
                     {
                         _oTransaction.Rollback();
                         _oTransaction = null;
+                    }
+                    // A pooled connection is reset as SQL Server does: session state cleared, back to the login's
+                    // database; a dropped login database fails the reset and ends the connection.
+                    if (bReset && _oConnection != null)
+                    {
+                        _oConnection.ResetConnectionAsync().GetAwaiter().GetResult();
+                        if (_sLoginDatabase.Length > 0) _oConnection.ChangeDatabase(_sLoginDatabase);
                     }
                     switch (bType)
                     {
@@ -163,6 +171,7 @@ namespace DSM.Stubs.TdsServer
                 oBuilder.ConvertZeroDateTime = true;
                 _oConnection = new MySqlConnection(oBuilder.ConnectionString);
                 _oConnection.Open();
+                _sLoginDatabase = sDatabase;
             }
             catch (Exception ex)
             {
