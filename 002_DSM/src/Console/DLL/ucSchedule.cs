@@ -95,6 +95,7 @@ namespace DSM.Console.DLL
 
         public bool bIsChecked
         {
+            get { return chkSchedule1.Checked; }
             set { chkSchedule1.Checked = value; }
         }
     }

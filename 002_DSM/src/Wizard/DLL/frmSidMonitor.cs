@@ -383,8 +383,6 @@ namespace DSM.Wizard.DLL
             // The ping-warnings flag is written again with the value now on the service page,
             // replacing what the installer path stored.
             sxDSMDataBase.SetValueOnSettingsTemp(_oManager.oSEncryptor.Decrypt(_oManager.sConnectionString), Properties.Resources.DB_IncludePingWarnings, Convert.ToString(ucPageService1.bLogIfDisconnected));
-            String sService = _oManager.oDSMService.sServiceLogonType;
-            String sLogon = _oManager.oDSMService.sServiceDisplayName;
             ucPageDomains1.Init(_oManager);
         }
 

@@ -1,6 +1,7 @@
 using System;
 using System.ComponentModel;
 using System.Windows.Forms;
+using CalnoRix.DS.Cache;
 using DSM.Core;
 
 namespace DSM.Wizard.DLL
@@ -108,7 +109,7 @@ namespace DSM.Wizard.DLL
 
         /// <summary>
         /// A domain that is not selected or not impersonated needs no account; otherwise the user
-        /// must exist in the domain.
+        /// must exist in the domain with the password given.
         /// </summary>
         public bool IsUserExists()
         {
@@ -116,7 +117,14 @@ namespace DSM.Wizard.DLL
             {
                 return true;
             }
-            return sxDirectoryUsers.IsUserExists(txtUser.Text, _oDomain.sDomainName);
+            try
+            {
+                return dsCache.Domains.GetDomain(_oDomain.sDomainName).IsUserExists(txtUser.Text, txtPassword.Text);
+            }
+            catch
+            {
+                return false;
+            }
         }
 
         public void SetDomainParam()

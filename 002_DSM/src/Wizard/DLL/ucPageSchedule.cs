@@ -1,9 +1,9 @@
 using System;
+using System.Resources;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using DSM.Console.DLL;
 using DSM.Core;
-using CoreResources = DSM.Core.Properties.Resources;
 
 namespace DSM.Wizard.DLL
 {
@@ -13,6 +13,16 @@ namespace DSM.Wizard.DLL
     /// </summary>
     public partial class ucPageSchedule : UserControl
     {
+        #region Private fields
+
+        /// <summary>
+        /// DSM.Core's resources, which hold the names of the settings in the database (its resource
+        /// class is internal to DSM.Core).
+        /// </summary>
+        private static readonly ResourceManager _oCoreResources = new ResourceManager("DSM.Core.Properties.Resources", typeof(sxDSMManager).Assembly);
+
+        #endregion
+
         #region Constructor
 
         public ucPageSchedule()
@@ -31,8 +41,7 @@ namespace DSM.Wizard.DLL
                 List<string> lIntervals = new List<string>();
                 foreach (ucSchedule oRow in arrRows)
                 {
-                    // Unchecking a row clears its time, so a row with a time is a checked row.
-                    if (!String.IsNullOrEmpty(oRow.sText))
+                    if (oRow.bIsChecked)
                     {
                         lIntervals.Add(oRow.sText);
                     }
@@ -55,7 +64,7 @@ namespace DSM.Wizard.DLL
             try
             {
                 string sConString = oManager.oSEncryptor.Decrypt(oManager.sConnectionString);
-                string[] arrNames = new string[] { CoreResources.dbInterval1, CoreResources.dbInterval2, CoreResources.dbInterval3, CoreResources.dbInterval4 };
+                string[] arrNames = new string[] { _oCoreResources.GetString("dbInterval1"), _oCoreResources.GetString("dbInterval2"), _oCoreResources.GetString("dbInterval3"), _oCoreResources.GetString("dbInterval4") };
                 for (int i = 0; i < arrNames.Length; i++)
                 {
                     arrRows[i].Init(sxDSMDataBase.GetValueFromSettingsTemp(sConString, arrNames[i]));

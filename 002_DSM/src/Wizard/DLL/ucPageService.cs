@@ -1,8 +1,9 @@
 using System;
+using System.Resources;
 using System.Windows.Forms;
 using DevComponents.DotNetBar;
+using CalnoRix.DS.Cache;
 using DSM.Core;
-using CoreResources = DSM.Core.Properties.Resources;
 
 namespace DSM.Wizard.DLL
 {
@@ -14,6 +15,12 @@ namespace DSM.Wizard.DLL
     public partial class ucPageService : UserControl
     {
         #region Private fields
+
+        /// <summary>
+        /// DSM.Core's resources, which hold the names of the settings in the database (its resource
+        /// class is internal to DSM.Core).
+        /// </summary>
+        private static readonly ResourceManager _oCoreResources = new ResourceManager("DSM.Core.Properties.Resources", typeof(sxDSMManager).Assembly);
 
         private sxDSMManager _oManager;
 
@@ -60,10 +67,10 @@ namespace DSM.Wizard.DLL
             {
                 _oManager = oManager;
                 string sConString = _oManager.oSEncryptor.Decrypt(_oManager.sConnectionString);
-                string sServer = sxDSMDataBase.GetValueFromSettings(sConString, CoreResources.dbInstalledServer);
+                string sServer = sxDSMDataBase.GetValueFromSettings(sConString, _oCoreResources.GetString("dbInstalledServer"));
                 txtServer.Text = String.IsNullOrEmpty(sServer) ? Environment.MachineName : sServer;
-                txtUser.Text = sxDSMDataBase.GetValueFromSettings(sConString, CoreResources.dbUserName);
-                txtPassword.Text = _oManager.oSEncryptor.Decrypt(sxDSMDataBase.GetValueFromSettings(sConString, CoreResources.dbPassword));
+                txtUser.Text = sxDSMDataBase.GetValueFromSettings(sConString, _oCoreResources.GetString("dbUserName"));
+                txtPassword.Text = _oManager.oSEncryptor.Decrypt(sxDSMDataBase.GetValueFromSettings(sConString, _oCoreResources.GetString("dbPassword")));
                 chkOtherAccount.Checked = !String.IsNullOrEmpty(txtUser.Text);
                 bool bPing;
                 if (bool.TryParse(sxDSMDataBase.GetValueFromSettingsTemp(sConString, Properties.Resources.DB_IncludePingWarnings), out bPing))
@@ -79,7 +86,8 @@ namespace DSM.Wizard.DLL
         }
 
         /// <summary>
-        /// True when the service runs under its own account, or the account given exists in the directory.
+        /// True when the service runs under its own account, or the account given ("DOMAIN\user" or
+        /// "user@domain") exists in its domain with the password given.
         /// </summary>
         public bool IsUserExists()
         {
@@ -87,7 +95,16 @@ namespace DSM.Wizard.DLL
             {
                 return true;
             }
-            return sxDirectoryUsers.IsUserExists(txtUser.Text);
+            try
+            {
+                string sUser = txtUser.Text;
+                string sDomain = sUser.Contains("\\") ? sUser.Split('\\')[0] : sUser.Substring(sUser.LastIndexOf('@') + 1);
+                return dsCache.Domains.GetDomain(sDomain).IsUserExists(sUser, txtPassword.Text);
+            }
+            catch
+            {
+                return false;
+            }
         }
 
         #endregion
