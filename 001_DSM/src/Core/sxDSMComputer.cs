@@ -779,8 +779,8 @@ namespace DSM.Core
                     throw new Exception("The file '" + sProc + " was not found.");
                 }
                 oProc = new Process();
-                // The path is quoted so paths with spaces are passed as one program name.
-                oProc.StartInfo = new ProcessStartInfo('\"' + sProc + '\"', sArgs);
+                // The path is passed as it is: a quoted program name is not found under Mono.
+                oProc.StartInfo = new ProcessStartInfo(sProc, sArgs);
                 oProc.StartInfo.UseShellExecute = false;
                 oProc.StartInfo.WindowStyle = ProcessWindowStyle.Hidden;
                 oProc.StartInfo.CreateNoWindow = true;

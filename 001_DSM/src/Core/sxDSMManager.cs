@@ -699,6 +699,7 @@ namespace DSM.Core
                                                         VALUE_RunDiscover,
                                                         0,
                                                         RegistryValueKind.DWord));
+                rkBase.Close();
             }
             catch (Exception ex)
             {
@@ -723,6 +724,7 @@ namespace DSM.Core
                 if (rkBase != null)
                 {
                     rkBase.SetValue(VALUE_DiscoverStatus, (sStatus == string.Empty ? string.Empty : "Discovery: " + sStatus));
+                    rkBase.Close();
                 }
             }
             catch (Exception ex)
@@ -755,6 +757,7 @@ namespace DSM.Core
                 {
                     rkBase.SetValue(VALUE_RunDiscover, 0);
                 }
+                rkBase.Close();
             }
             catch(Exception ex)
             {
