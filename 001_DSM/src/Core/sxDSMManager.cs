@@ -412,6 +412,7 @@ namespace DSM.Core
             {
                 RegistryKey rk = Registry.LocalMachine.CreateSubKey(Resources.RegistryRoot);
                 rk.SetValue(Resources.sConnectionString,sEncryptedConnectionString);
+                rk.Close();
             }
             catch (Exception ex)
             {
