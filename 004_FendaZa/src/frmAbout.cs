@@ -237,6 +237,7 @@ namespace FendaZa
                                 InitForBeta();
                                 break;
                             case e_EvaluationType.FREEWARE:
+                            case e_EvaluationType.BETA_FREEWARE:
                                 InitForBetaFreeware();
                                 break;
                             case e_EvaluationType.EVAL_LIMIT_BY_TIME:

@@ -194,10 +194,9 @@ namespace FendaZa
                     _oProductXML.Init(_sCatalogNumber);
                 }
 
-                // CompareTo is an ordinal-culture string comparison, not a numeric version
-                // comparison; a new version is offered only when it returns exactly 1, so any
-                // other result, including equal strings, is treated as up to date.
-                if (this._oProductXML.sRecentVersion.CompareTo(this.sCurrentVersion) != 1)
+                // The versions are compared as versions, not as text ("2.0" is older than "15.0");
+                // a new version is offered only when the catalogue's is higher.
+                if (new Version(this._oProductXML.sRecentVersion) <= new Version(this.sCurrentVersion))
                 {
                     timeDIff = DateTime.Now.Ticks - dtStart.Ticks;
                     // 40,000,000 ticks at 100 ns each is 4 seconds; the worker thread spins until
@@ -457,9 +456,9 @@ namespace FendaZa
                     else
                     {
                         bool bAnnouncementsStatus = this.checkBoxXDisable_1.Checked;
-                        // The bool is boxed and stored as a String value, so the registry holds
-                        // "True" or "False", which Convert.ToBoolean reads back in frmUpdate_Load.
-                        rgKey.SetValue("announcementsFlag", bAnnouncementsStatus, Microsoft.Win32.RegistryValueKind.String);
+                        // Stored as the text "True" or "False", which Convert.ToBoolean reads back in
+                        // frmUpdate_Load (Mono refuses a boxed bool for a String value).
+                        rgKey.SetValue("announcementsFlag", System.Convert.ToString(bAnnouncementsStatus), Microsoft.Win32.RegistryValueKind.String);
                     }
                 }
             }
@@ -483,7 +482,7 @@ namespace FendaZa
                     if (_oEvaliationType != e_EvaluationType.FREEWARE)
                     {
                         bool bUpdateStatus = this.checkBoxXDisable_2.Checked;
-                        rgKey.SetValue("updatesFlag", bUpdateStatus, Microsoft.Win32.RegistryValueKind.String);
+                        rgKey.SetValue("updatesFlag", System.Convert.ToString(bUpdateStatus), Microsoft.Win32.RegistryValueKind.String);
                     }
                 }
             }
