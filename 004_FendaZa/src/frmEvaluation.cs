@@ -745,6 +745,26 @@ namespace FendaZa
             return;
         }
 
+        /// <summary>
+        /// Shown and hidden buttons share cells of the table. Mono's TableLayoutPanel, unlike .NET's, gives a hidden
+        /// control a cell too, in Controls order, moving the shown one to a free cell (Continue ended 0 pixels high),
+        /// and a moved control's span overwrites its neighbours (Set License vanished): the shown buttons go first,
+        /// the hidden ones span one cell.
+        /// </summary>
+        protected override void OnShown(EventArgs e)
+        {
+            foreach (Control oControl in new System.Collections.ArrayList(this.tableLayoutPanel1.Controls))
+            {
+                if (!(oControl is ButtonX))
+                    continue;
+                if (oControl.Visible)
+                    this.tableLayoutPanel1.Controls.SetChildIndex(oControl, 0);
+                else
+                    this.tableLayoutPanel1.SetColumnSpan(oControl, 1);
+            }
+            base.OnShown(e);
+        }
+
         #endregion
 
    }
