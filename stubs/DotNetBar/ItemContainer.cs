@@ -60,9 +60,14 @@ namespace DevComponents.DotNetBar
             }
         }
 
+        /// <summary>
+        /// The text's width (Mono's Button.GetPreferredSize gives the current size, which grew at each layout).
+        /// </summary>
         private static int ButtonWidth(BaseItem oItem)
         {
-            return System.Math.Max(75, oItem.btnView.GetPreferredSize(Size.Empty).Width + 8);
+            Button btnView = oItem.btnView;
+            int iImage = btnView.Image != null && btnView.TextImageRelation != TextImageRelation.ImageAboveText ? btnView.Image.Width : 0;
+            return System.Math.Max(75, TextRenderer.MeasureText(btnView.Text, btnView.Font).Width + iImage + 16);
         }
 
         public class SubItemsCollection : Collection<BaseItem>
