@@ -598,6 +598,19 @@ namespace FendaZa
             timerCredits.Elapsed += new System.Timers.ElapsedEventHandler(timerCredits_Elapsed);
         }
 
+        /// <summary>
+        /// Shown and hidden buttons share cells of the table. Mono's TableLayoutPanel, unlike .NET's, gives a hidden
+        /// control a cell too, in Controls order, moving the shown one to a free cell (Set License and Buy Full
+        /// Version ended in the top row, 274 pixels high): the shown buttons go first.
+        /// </summary>
+        protected override void OnShown(EventArgs e)
+        {
+            foreach (Control oControl in new System.Collections.ArrayList(this.tableLayoutPanel1.Controls))
+                if (oControl is DevComponents.DotNetBar.ButtonX && oControl.Visible)
+                    this.tableLayoutPanel1.Controls.SetChildIndex(oControl, 0);
+            base.OnShown(e);
+        }
+
         private void timerCredits_Elapsed(object sender, System.Timers.ElapsedEventArgs e)
         {
             try
