@@ -176,12 +176,15 @@ namespace DSM.Wizard.DLL
             try
             {
                 // Close raises FormClosing, so Exit still asks for confirmation unless Save And
-                // Close was clicked earlier.
+                // Close was clicked earlier; answering Cancel keeps the form open.
                 this.Close();
             }
             finally
             {
-                this.Dispose();
+                if (!this.Visible)
+                {
+                    this.Dispose();
+                }
             }
         }
 

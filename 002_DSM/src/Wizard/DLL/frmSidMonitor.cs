@@ -467,7 +467,7 @@ namespace DSM.Wizard.DLL
                     dsDomain[] arrUnSelDomains = ucPageDomains1.arrUnChckedDomains;
                     foreach (dsDomain arrUnSelDomain in arrUnSelDomains)
                     {
-                        sxDSMDataBase.SetDomainsTemp(_oManager, arrUnSelDomain.DomainName, false, String.Empty, String.Empty, true);
+                        sxDSMDataBase.SetDomainsTemp(_oManager, arrUnSelDomain.DomainName, false, String.Empty, String.Empty, false);
                     }
                     sxDSMDataBase.SetIntervalTemp(_oManager.oSEncryptor.Decrypt(_oManager.sConnectionString), ucPageSchedule1.sIntervals);
                     sxDSMDataBase.ExecEncryptNonQuery(_oManager, "usp_CopyTempToTblSettings", null);
