@@ -321,7 +321,7 @@ namespace DSM.Console
             // 
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
-            this.ClientSize = new System.Drawing.Size(1184, 561);
+            this.ClientSize = new System.Drawing.Size(984, 561);
             this.Controls.Add(this.dgvMachines);
             this.Controls.Add(this.lblStatus);
             this.Controls.Add(this.ribbonBar1);
