@@ -306,11 +306,6 @@ namespace DSM.Console
             {
                 return;
             }
-            if (MessageBoxEx.Show("Delete the selected machines from the directory and the database?", this.Text,
-                                  MessageBoxButtons.YesNo, MessageBoxIcon.Question) != DialogResult.Yes)
-            {
-                return;
-            }
             ShowErrors("These machines could not be deleted:", DeleteSelected());
         }
 
