@@ -10,8 +10,8 @@ using System.Xml.Linq;
 using DSM.Console;
 using DSM.Core;
 using DSM.Service;
-using Microsoft.Win32;
 using Xunit;
+using static DSM.Tests.TestSetup;
 
 namespace DSM.Tests {
 	/// <summary>
@@ -19,47 +19,11 @@ namespace DSM.Tests {
 	/// the stand-in network file (stubs/network.xml), with the SQL Server stand-in (stubs/start-sql.sh) behind it.
 	/// </summary>
 	public class ConsoleTests {
-		const string REG_ROOT = @"SOFTWARE\CalnoRix\DuplicateSidsMonitor";
-		const string CONNECTION = "Data Source=127.0.0.1,1433;User ID=sa;Password=x;Database=DSM_DataBase;";
-
 		#region Set-up
-		static string RepoRoot() {
-			string sDir = AppDomain.CurrentDomain.BaseDirectory;
-			while (!File.Exists(Path.Combine(sDir, "DSM.slnx"))) sDir = Path.GetDirectoryName(sDir.TrimEnd('/'));
-			return sDir;
-		}
-
-		static RegistryKey Key() {
-			return Registry.LocalMachine.CreateSubKey(REG_ROOT);
-		}
-
 		/// <summary>A fresh copy of the network file (with arrExtra computers added to corp.test), an empty database
 		/// whose two domains are selected, and the discovery the service runs.</summary>
 		static void Discovered(params XElement[] arrExtra) {
-			string sFile = Path.Combine(Path.GetTempPath(), "dsm-net-" + Path.GetRandomFileName() + ".xml");
-			XDocument oDoc = XDocument.Load(Path.Combine(RepoRoot(), "stubs", "network.xml"));
-			oDoc.Descendants("domain").First().Add(arrExtra);
-			oDoc.Save(sFile);
-			Environment.SetEnvironmentVariable("DSM_NETWORK_FILE", sFile);
-			Process.Start(new ProcessStartInfo("sh", "\"" + Path.Combine(RepoRoot(), "stubs", "hosts.sh") + "\" \"" + sFile + "\"") { UseShellExecute = false, RedirectStandardOutput = true }).WaitForExit();
-			Key().DeleteValue("LDAPFilter", false);
-			Key().SetValue("RunDiscover", 0);
-
-			sxDSMManager oService = ServiceManager();
-			sxDSMDataBase.CreateDB(oService);
-			oService.ResetDB();
-			sxDSMDataBase.SetDomainsTemp(oService, "corp.test", true, @"CORP\Administrator", "Corp!Admin1", true);
-			sxDSMDataBase.SetDomainsTemp(oService, "branch.test", true, "", "", false);
-			sxDSMDataBase.CopyTblDomains(CONNECTION);
-			oService.DiscoverSids();
-		}
-
-		/// <summary>The manager as the DSM Service program holds it, the connection string stored in the registry.</summary>
-		static sxDSMManager ServiceManager() {
-			var oManager = new sxDSMManager(new sxDSMEventLogManager(), e_ApplicationType.Service);
-			oManager.sConnectionString = oManager.oSEncryptor.Encrypt(CONNECTION);
-			oManager.WriteConnectionInReg(oManager.sConnectionString);
-			return oManager;
+			NewServiceDataBase(arrExtra).DiscoverSids();
 		}
 
 		static XElement Computer(string sName, string sAddress, string sSid) {
@@ -75,10 +39,6 @@ namespace DSM.Tests {
 			oForm.Show();
 			Application.DoEvents();
 			return oForm;
-		}
-
-		static T Field<T>(object oObject, string sName) {
-			return (T)oObject.GetType().GetField(sName, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(oObject);
 		}
 
 		static DataGridView Grid(frmMain oForm) {
@@ -103,9 +63,7 @@ namespace DSM.Tests {
 		}
 
 		static Dictionary<string, DataRow> DatabaseRows() {
-			sxDSMManager oManager = ServiceManager();
-			sxDSMDataBase.GetMachineCounter(oManager);
-			return sxDSMDataBase.GetAllMachinesDS(oManager).dsMachines.Tables[0].Rows.Cast<DataRow>().ToDictionary(r => r["DecMachineName"].ToString());
+			return MachineRows(ServiceManager());
 		}
 
 		/// <summary>Pumps the form's messages until bDone holds (at most two minutes).</summary>
@@ -195,16 +153,18 @@ namespace DSM.Tests {
 		[Fact]
 		public void RediscoverShowsTheMachinesNewSid() {
 			Discovered();
-			string sFile = Environment.GetEnvironmentVariable("DSM_NETWORK_FILE");
-			XDocument oDoc = XDocument.Load(sFile);
-			oDoc.Descendants("computer").Single(c => (string)c.Attribute("name") == "CORP-PC02").SetAttributeValue("machineSid", "S-1-5-21-111-222-333");
-			oDoc.Save(sFile);
+			SetComputer("CORP-PC02", "machineSid", "S-1-5-21-111-222-333");
 
 			using (frmMain oForm = OpenConsole()) {
 				Select(oForm, "CORP-PC02");
 				Assert.Equal("", string.Join("\n", oForm.RediscoverSelected()));
 				Assert.Equal("S-1-5-21-111-222-333", Row(oForm, "CORP-PC02").Cells["sMachineSidDataGridViewTextBoxColumn"].Value);
 			}
+			// Its SID no longer matches CORP-PC01's: neither is a duplicate now.
+			Dictionary<string, DataRow> dictRows = DatabaseRows();
+			Assert.Equal("S-1-5-21-111-222-333", dictRows["CORP-PC02"]["MachineSid"]);
+			Assert.Equal(0, Convert.ToInt32(dictRows["CORP-PC02"]["DupStatus"]));
+			Assert.Equal(0, Convert.ToInt32(dictRows["CORP-PC01"]["DupStatus"]));
 		}
 
 		[Fact]
@@ -241,13 +201,10 @@ namespace DSM.Tests {
 		public void DiscoverNowIsPickedUpByTheServiceAndTheGridShowsTheNewRows() {
 			Discovered();
 			using (frmMain oForm = OpenConsole()) {
-				string sFile = Environment.GetEnvironmentVariable("DSM_NETWORK_FILE");
-				XDocument oDoc = XDocument.Load(sFile);
-				oDoc.Descendants("domain").First().Add(Computer("CORP-PC09", "127.0.0.19", "S-1-5-21-9-9-9"));
-				oDoc.Save(sFile);
+				AddComputers(Computer("CORP-PC09", "127.0.0.19", "S-1-5-21-9-9-9"));
 
 				Invoke(oForm, "btnDiscoverNow_Click");
-				Assert.Equal(1, Key().GetValue("RunDiscover"));
+				Assert.Equal(1, GetReg("RunDiscover"));
 
 				// The service's minute tick.
 				sxDSMManager oService = ServiceManager();

@@ -6,6 +6,7 @@ using System.Windows.Forms;
 using DSM.Console;
 using DSM.Core;
 using Xunit;
+using static DSM.Tests.TestSetup;
 using Dup = DSM.Core.sxDSMComputer.e_DuplicationType;
 
 namespace DSM.Tests {
@@ -14,9 +15,6 @@ namespace DSM.Tests {
 	/// Every test starts from a dropped database; the names are DSM.Core's resource values.
 	/// </summary>
 	public class DSMCoreDatabaseTests {
-		const string SERVER = "Data Source=127.0.0.1,1433;User ID=dsm;Password=dsm;Connect Timeout=5;";
-		const string CONNECTION = SERVER + "Database=DSM_DataBase;";
-
 		static void DropDataBase() {
 			using (var oConn = new SqlConnection(SERVER)) {
 				oConn.Open();
@@ -44,11 +42,6 @@ namespace DSM.Tests {
 			oComputer.sOSServicePack = "SP1";
 			oComputer.bIsAccountEnabled = true;
 			oComputer.WriteToDB(CONNECTION);
-		}
-
-		static List<sxDSMBindableMachine> AllMachines(sxDSMManager oManager) {
-			sxDSMDataBase.GetMachineCounter(oManager);
-			return sxDSMDataBase.GetAllMachinesDS(oManager).lBindableMachines.ToList();
 		}
 
 		/// <summary>Answers the connection dialog once it is shown: OK with sConnection typed in, or Cancel when null.</summary>
@@ -81,7 +74,7 @@ namespace DSM.Tests {
 			Assert.Equal(sEncrypted, oReader.sConnectionString);
 			Assert.True(oReader.TestConnection(true));
 
-			oReader.sConnectionString = oReader.oSEncryptor.Encrypt(SERVER + "Database=NoSuchDataBase;");
+			oReader.sConnectionString = oReader.oSEncryptor.Encrypt(SERVER + ";Database=NoSuchDataBase;");
 			Assert.False(oReader.TestConnection(true));
 			Assert.False(sxDSMDataBase.TestConnection("Data Source=127.0.0.1,1;User ID=dsm;Password=dsm;Connect Timeout=2;Database=DSM_DataBase;"));
 		}
@@ -198,7 +191,7 @@ namespace DSM.Tests {
 			Assert.Equal(0, sxDSMDataBase.GetDataSet(CONNECTION, "usp_SelectDomains", null).Tables[0].Rows.Count);
 			Assert.Equal("02:00", sxDSMDataBase.GetValueFromSettings(CONNECTION, "Interval1"));
 			WriteMachine(oManager, "PC02", "S-1-5-21-2", "SUS-2");
-			Assert.Equal("PC02", Assert.Single(AllMachines(oManager)).sComputerName);
+			Assert.Equal("PC02", Assert.Single(AllMachines(oManager).lBindableMachines).sComputerName);
 		}
 
 		[Fact]
@@ -241,7 +234,7 @@ namespace DSM.Tests {
 
 			// A rescan that gives PC-B its own SID clears the SID match of PC-A.
 			WriteMachine(oManager, "PC-B", "S-4", "U-2");
-			Assert.Equal(Dup.SUS_ONLY, AllMachines(oManager).Single(m => m.sComputerName == "PC-A").iDupStatus);
+			Assert.Equal(Dup.SUS_ONLY, AllMachines(oManager).lBindableMachines.Single(m => m.sComputerName == "PC-A").iDupStatus);
 		}
 
 		[Fact]

@@ -6,84 +6,20 @@ using System.IO;
 using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
-using System.Xml.Linq;
 using DSM.Console;
 using DSM.Core;
 using DSM.Service;
-using Microsoft.Win32;
 using Xunit;
+using static DSM.Tests.TestSetup;
 
 namespace DSM.Tests {
 	/// <summary>
-	/// The jobs that reach hosts (discovery, schedule, rediscover, duplicate resolution, account deletion, service control,
+	/// The jobs that reach hosts (discovery, schedule, duplicate resolution, account deletion, service control,
 	/// event log, the DSM Service program), run through DSM.Core on a copy of the shipped stand-in network file
 	/// (stubs/network.xml) with the SQL Server stand-in (stubs/start-sql.sh) behind them.
 	/// </summary>
 	public class DiscoveryTests {
-		const string REG_ROOT = @"SOFTWARE\CalnoRix\DuplicateSidsMonitor";
-		const string CONNECTION = "Data Source=127.0.0.1,1433;User ID=sa;Password=x;Database=DSM_DataBase;";
-
 		#region Set-up
-		static string RepoRoot() {
-			string sDir = AppDomain.CurrentDomain.BaseDirectory;
-			while (!File.Exists(Path.Combine(sDir, "DSM.slnx"))) sDir = Path.GetDirectoryName(sDir.TrimEnd('/'));
-			return sDir;
-		}
-
-		/// <summary>A fresh copy of stubs/network.xml, named by DSM_NETWORK_FILE, its names in /etc/hosts.</summary>
-		static string NewNetwork() {
-			string sFile = Path.Combine(Path.GetTempPath(), "dsm-net-" + Path.GetRandomFileName() + ".xml");
-			File.Copy(Path.Combine(RepoRoot(), "stubs", "network.xml"), sFile);
-			Environment.SetEnvironmentVariable("DSM_NETWORK_FILE", sFile);
-			Run("sh", "\"" + Path.Combine(RepoRoot(), "stubs", "hosts.sh") + "\" \"" + sFile + "\"");
-			return sFile;
-		}
-
-		static void Run(string sFile, string sArgs) {
-			using (var oProc = Process.Start(new ProcessStartInfo(sFile, sArgs) { UseShellExecute = false, RedirectStandardOutput = true })) {
-				oProc.StandardOutput.ReadToEnd();
-				oProc.WaitForExit();
-			}
-		}
-
-		/// <summary>Each access opens and closes the key: Mono's registry reads the file again only for a key opened
-		/// after the last one was closed, and the service program writes it from another process.</summary>
-		static object GetReg(string sName) {
-			using (RegistryKey oKey = Registry.LocalMachine.CreateSubKey(REG_ROOT)) return oKey.GetValue(sName);
-		}
-
-		static void SetReg(string sName, object oValue) {
-			using (RegistryKey oKey = Registry.LocalMachine.CreateSubKey(REG_ROOT)) {
-				if (oValue == null) oKey.DeleteValue(sName, false); else oKey.SetValue(sName, oValue);
-			}
-		}
-
-		/// <summary>A service manager on an empty database whose two domains of the network file are selected
-		/// (corp.test through impersonation, branch.test without).</summary>
-		static sxDSMManager NewManager() {
-			NewNetwork();
-			SetReg("LDAPFilter", null);
-			SetReg("RunDiscover", 0);
-			var oManager = new sxDSMManager(new sxDSMEventLogManager(), e_ApplicationType.Service);
-			oManager.sConnectionString = oManager.oSEncryptor.Encrypt(CONNECTION);
-			oManager.WriteConnectionInReg(oManager.sConnectionString);
-			sxDSMDataBase.CreateDB(oManager);
-			oManager.ResetDB();
-			sxDSMDataBase.SetDomainsTemp(oManager, "corp.test", true, @"CORP\Administrator", "Corp!Admin1", true);
-			sxDSMDataBase.SetDomainsTemp(oManager, "branch.test", true, "", "", false);
-			sxDSMDataBase.CopyTblDomains(CONNECTION);
-			return oManager;
-		}
-
-		static sxDSMMachineList AllMachines(sxDSMManager oManager) {
-			sxDSMDataBase.GetMachineCounter(oManager);
-			return sxDSMDataBase.GetAllMachinesDS(oManager);
-		}
-
-		static Dictionary<string, DataRow> Rows(sxDSMManager oManager) {
-			return AllMachines(oManager).dsMachines.Tables[0].Rows.Cast<DataRow>().ToDictionary(r => r["DecMachineName"].ToString());
-		}
-
 		/// <summary>The rows of the named machines, selected in a grid bound to the list as the console binds it.</summary>
 		static DataGridViewSelectedRowCollection Select(DataGridView oGrid, sxDSMMachineList oList, params string[] arrNames) {
 			oGrid.BindingContext = new BindingContext();
@@ -96,25 +32,17 @@ namespace DSM.Tests {
 			}
 			return oGrid.SelectedRows;
 		}
-
-		static void SetComputer(string sName, string sAttribute, string sValue) {
-			string sFile = Environment.GetEnvironmentVariable("DSM_NETWORK_FILE");
-			XDocument oDoc = XDocument.Load(sFile);
-			XElement oComputer = oDoc.Descendants("computer").Single(c => (string)c.Attribute("name") == sName);
-			if (sAttribute == null) oComputer.Remove(); else oComputer.SetAttributeValue(sAttribute, sValue);
-			oDoc.Save(sFile);
-		}
 		#endregion
 
 		#region Jobs
 		[Fact]
 		public void DiscoveryWritesEachComputerAndListsTheDuplicates() {
-			sxDSMManager oManager = NewManager();
+			sxDSMManager oManager = NewServiceDataBase();
 			SetReg("RunDiscover", 1);
 
 			oManager.DiscoverSids();
 
-			Dictionary<string, DataRow> dictRows = Rows(oManager);
+			Dictionary<string, DataRow> dictRows = MachineRows(oManager);
 			// Default filter: no domain controllers (critical objects), no disabled account (CORP-PC04).
 			Assert.Equal(new[] { "BR-PC01", "BR-PC02", "BR-PC03", "CORP-PC01", "CORP-PC02", "CORP-PC03", "CORP-SRV01" }, dictRows.Keys.OrderBy(s => s));
 			DataRow oPC01 = dictRows["CORP-PC01"];
@@ -139,7 +67,7 @@ namespace DSM.Tests {
 
 		[Fact]
 		public void ScheduleRunsAtAStoredIntervalOrOnRequest() {
-			sxDSMManager oManager = NewManager();
+			sxDSMManager oManager = NewServiceDataBase();
 			string sFar = DateTime.Now.AddHours(6).ToString("HH:mm");
 			sxDSMDataBase.SetInterval(CONNECTION, sFar, sFar, sFar, sFar);
 			Assert.False(oManager.IsTimeToRunTheService());
@@ -153,26 +81,8 @@ namespace DSM.Tests {
 		}
 
 		[Fact]
-		public void RediscoverRewritesTheChosenRows() {
-			sxDSMManager oManager = NewManager();
-			oManager.DiscoverSids();
-			SetComputer("CORP-PC02", "machineSid", "S-1-5-21-111-222-333");
-
-			List<string> lErrors;
-			using (var oGrid = new DataGridView()) {
-				sxDSMMachineList oList = AllMachines(oManager);
-				Assert.True(oList.Rediscover(Select(oGrid, oList, "CORP-PC02"), out lErrors));
-			}
-
-			Dictionary<string, DataRow> dictRows = Rows(oManager);
-			Assert.Equal("S-1-5-21-111-222-333", dictRows["CORP-PC02"]["MachineSid"]);
-			Assert.Equal(0, Convert.ToInt32(dictRows["CORP-PC02"]["DupStatus"]));
-			Assert.Equal(0, Convert.ToInt32(dictRows["CORP-PC01"]["DupStatus"]));
-		}
-
-		[Fact]
 		public void ResolvingDuplicatesRunsPsExecAndMarksTheRow() {
-			sxDSMManager oManager = NewManager();
+			sxDSMManager oManager = NewServiceDataBase();
 			oManager.DiscoverSids();
 			sxDSMDataBase.GetMachineCounter(oManager);
 			var dictDup = sxDSMDataBase.GetDuplicatedMachinesDS(oManager).lBindableMachines.ToDictionary(m => m.sComputerName);
@@ -188,7 +98,7 @@ namespace DSM.Tests {
 			Assert.Equal("Duplication succesfully resolved.", oSid.sStatusAfterChangingSid);
 			Assert.True(iRefreshes >= 3);
 			Assert.Equal(2, File.ReadAllLines(sLog).Length);
-			DataRow oRow = Rows(oManager)["CORP-PC01"];
+			DataRow oRow = MachineRows(oManager)["CORP-PC01"];
 			Assert.Equal("Pending rediscovery", oRow["LastError"]);
 			Assert.Equal("", oRow["MachineSid"]);
 
@@ -207,7 +117,7 @@ namespace DSM.Tests {
 
 		[Fact]
 		public void DeletingMachinesRemovesAccountAndRowAndListsFailures() {
-			sxDSMManager oManager = NewManager();
+			sxDSMManager oManager = NewServiceDataBase();
 			oManager.DiscoverSids();
 			SetComputer("BR-PC03", null, null);
 
@@ -219,7 +129,7 @@ namespace DSM.Tests {
 
 			Assert.Single(lErrors);
 			Assert.StartsWith("BR-PC03: ", lErrors[0]);
-			Dictionary<string, DataRow> dictRows = Rows(oManager);
+			Dictionary<string, DataRow> dictRows = MachineRows(oManager);
 			Assert.False(dictRows.ContainsKey("CORP-PC02"));
 			Assert.True(dictRows.ContainsKey("BR-PC03"));
 			Assert.DoesNotContain("CORP-PC02", File.ReadAllText(Environment.GetEnvironmentVariable("DSM_NETWORK_FILE")));
@@ -227,7 +137,7 @@ namespace DSM.Tests {
 
 		[Fact]
 		public void ServiceControlStartsAndStopsTheInstalledService() {
-			sxDSMManager oManager = NewManager();
+			sxDSMManager oManager = NewServiceDataBase();
 			oManager.CreateOSqlOsettingsObjs();
 			sxDSMService oService = oManager.oDSMService;
 			sxDSMDataBase.SetValueOnSettings(CONNECTION, "InstalledServer", "CORP-SRV01");
@@ -268,7 +178,7 @@ namespace DSM.Tests {
 
 		[Fact]
 		public void ServiceProgramDiscoversWhenAsked() {
-			sxDSMManager oManager = NewManager();
+			sxDSMManager oManager = NewServiceDataBase();
 			SetReg("RunDiscover", 1);
 			string sLock = Path.Combine(Path.GetTempPath(), "dsm-" + Path.GetRandomFileName() + ".lock");
 			var oInfo = new ProcessStartInfo("mono-service", "-l:\"" + sLock + "\" -d:\"" + AppDomain.CurrentDomain.BaseDirectory + "\" DSM.Service.exe") { UseShellExecute = false };
@@ -276,10 +186,10 @@ namespace DSM.Tests {
 			Process.Start(oInfo).WaitForExit();
 			try {
 				// Each computer's row is written when it is listed and again when it has been scanned.
-				Func<bool> fnScanned = () => Rows(oManager).Values.Count(r => Convert.ToDateTime(r["LastConnectionAttempt"]).Year > 1900) == 7;
+				Func<bool> fnScanned = () => MachineRows(oManager).Values.Count(r => Convert.ToDateTime(r["LastConnectionAttempt"]).Year > 1900) == 7;
 				for (int i = 0; i < 300 && !fnScanned(); i++) Thread.Sleep(200);
 				Assert.True(fnScanned());
-				Assert.Equal("No ping", Rows(oManager)["CORP-PC03"]["LastError"]);
+				Assert.Equal("No ping", MachineRows(oManager)["CORP-PC03"]["LastError"]);
 			} finally {
 				Run("sh", "-c \"kill $(cat '" + sLock + "')\"");
 			}
@@ -289,7 +199,7 @@ namespace DSM.Tests {
 		#region Rules
 		[Fact]
 		public void CustomLdapFilterIsWrappedToLeaveCriticalObjectsOut() {
-			sxDSMManager oManager = NewManager();
+			sxDSMManager oManager = NewServiceDataBase();
 			SetReg("LDAPFilter", "(objectclass=computer)");
 			try {
 				oManager.DiscoverSids();
@@ -297,7 +207,7 @@ namespace DSM.Tests {
 				SetReg("LDAPFilter", null);
 			}
 
-			Dictionary<string, DataRow> dictRows = Rows(oManager);
+			Dictionary<string, DataRow> dictRows = MachineRows(oManager);
 			Assert.True(dictRows.ContainsKey("CORP-PC04"));
 			Assert.False(Convert.ToBoolean(dictRows["CORP-PC04"]["IsAccountEnabled"]));
 			Assert.False(dictRows.ContainsKey("CORP-DC01"));
@@ -306,7 +216,7 @@ namespace DSM.Tests {
 
 		[Fact]
 		public void ChangeSidRefusesNoDuplicationAndUnreachableMachines() {
-			sxDSMManager oManager = NewManager();
+			sxDSMManager oManager = NewServiceDataBase();
 			oManager.DiscoverSids();
 			Dictionary<string, sxDSMBindableMachine> dictAll = AllMachines(oManager).lBindableMachines.ToDictionary(m => m.sComputerName);
 

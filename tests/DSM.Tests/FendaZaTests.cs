@@ -5,6 +5,7 @@ using System.Linq;
 using System.Windows.Forms;
 using FendaZa;
 using Xunit;
+using static DSM.Tests.TestSetup;
 
 // FendaZa's jobs, started from sxProductLicense as the console starts them. The forms run modally on the
 // test thread; a timer walks through the steps (each returns true when done) and clicks through BeginInvoke.
@@ -14,9 +15,7 @@ public class FendaZaTests
 
     static FendaZaTests()
     {
-        string sDir = AppDomain.CurrentDomain.BaseDirectory;
-        while (!File.Exists(Path.Combine(sDir, "DSM.slnx"))) sDir = Path.GetDirectoryName(sDir.TrimEnd('/'));
-        Environment.SetEnvironmentVariable("PATH", Path.Combine(sDir, "stubs", "bin") + ":" + Environment.GetEnvironmentVariable("PATH"));
+        Environment.SetEnvironmentVariable("PATH", Path.Combine(RepoRoot(), "stubs", "bin") + ":" + Environment.GetEnvironmentVariable("PATH"));
         Environment.SetEnvironmentVariable("IEXPLORE_LOG", sBrowserLog);
     }
 
@@ -25,7 +24,6 @@ public class FendaZaTests
 
     static Form Open(string sName) => Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Name == sName && f.Visible);
     static Form MessageBoxOpen() => Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "MessageBoxForm");
-    static string MessageText(Form f) => (string)f.GetType().GetField("msgbox_text", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(f);
     static Control Ctl(Control oRoot, string sName) => oRoot.Controls.Find(sName, true).First();
     static void Click(Control oButton) => oButton.BeginInvoke((Action)(() => ((Button)oButton).PerformClick()));
     static string Browser() => File.Exists(sBrowserLog) ? File.ReadAllText(sBrowserLog) : "";

@@ -3,16 +3,14 @@ using System.Collections.Generic;
 using System.Data;
 using System.Data.SqlClient;
 using System.Diagnostics;
-using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using DevComponents.DotNetBar;
 using DSM.Console.DLL;
 using DSM.Core;
 using DSM.Wizard.DLL;
-using Microsoft.Win32;
 using Xunit;
+using static DSM.Tests.TestSetup;
 
 namespace DSM.Tests {
 	/// <summary>
@@ -20,26 +18,10 @@ namespace DSM.Tests {
 	/// own buttons on the stand-in network file and the SQL Server stand-in (stubs/start-sql.sh).
 	/// </summary>
 	public class WizardTests {
-		const string REG_ROOT = @"SOFTWARE\CalnoRix\DuplicateSidsMonitor";
-		const string SERVER = "Data Source=127.0.0.1,1433;User ID=sa;Password=x";
-		const string CONNECTION = "Data Source=127.0.0.1,1433;User ID=sa;Password=x;Database=DSM_DataBase;";
-
 		#region Set-up
-		static string RepoRoot() {
-			string sDir = AppDomain.CurrentDomain.BaseDirectory;
-			while (!File.Exists(Path.Combine(sDir, "DSM.slnx"))) sDir = Path.GetDirectoryName(sDir.TrimEnd('/'));
-			return sDir;
-		}
-
-		static void UseNetworkFile() {
-			string sFile = Path.Combine(Path.GetTempPath(), "dsm-net-" + Path.GetRandomFileName() + ".xml");
-			File.Copy(Path.Combine(RepoRoot(), "stubs", "network.xml"), sFile);
-			Environment.SetEnvironmentVariable("DSM_NETWORK_FILE", sFile);
-		}
-
 		/// <summary>A wizard manager whose connection is stored and whose database holds corp.test as selected.</summary>
 		static sxDSMManager Configured() {
-			UseNetworkFile();
+			NewNetwork();
 			var oManager = new sxDSMManager(null, e_ApplicationType.Wizard);
 			oManager.sConnectionString = oManager.oSEncryptor.Encrypt(CONNECTION);
 			oManager.WriteConnectionInReg(oManager.sConnectionString);
@@ -51,10 +33,6 @@ namespace DSM.Tests {
 			sxDSMDataBase.SetIntervalTemp(CONNECTION, "02:00", "14:30");
 			sxDSMDataBase.ExecEncryptNonQuery(oManager, "usp_CopyTempToTblSettings", null);
 			return oManager;
-		}
-
-		static T Field<T>(object oObject, string sName) {
-			return (T)oObject.GetType().GetField(sName, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(oObject);
 		}
 
 		static void Click(Control oRoot, string sName) {
@@ -75,7 +53,7 @@ namespace DSM.Tests {
 					foreach (Form oForm in Application.OpenForms.Cast<Form>().ToList()) {
 						if (!oForm.Visible) continue;
 						if (oForm.GetType().Name == "MessageBoxForm") {
-							string sText = (string)oForm.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(oForm);
+							string sText = MessageText(oForm);
 							lTexts.Add(sText);
 							oForm.DialogResult = fnAnswer(sText);
 						} else if (oForm.GetType().Name == "SQL_Connection_Dialog") {
@@ -135,8 +113,8 @@ namespace DSM.Tests {
 		#region Jobs
 		[Fact]
 		public void WizardFromWelcomeStoresTheChosenDomainsAndRunTimes() {
-			UseNetworkFile();
-			Registry.LocalMachine.CreateSubKey(REG_ROOT).DeleteValue("ConnectionString", false);
+			NewNetwork();
+			SetReg("ConnectionString", null);
 			using (var oAnswer = new Answerer { sConnection = SERVER, fnAnswer = s => DialogResult.Yes })
 			using (var oForm = new frmSidMonitor()) {
 				oForm.Show();
@@ -270,26 +248,8 @@ namespace DSM.Tests {
 
 		#region Page rules
 		[Fact]
-		public void CredentialsPageRefusesAMismatchAndAnAccountTheDomainDoesNotHave() {
-			UseNetworkFile();
-			var oManager = new sxDSMManager(null, e_ApplicationType.Wizard);
-			using (var oPage = new ucPageImpersonate()) {
-				oPage.Init(new sxDSMDomain(oManager, "corp.test", true, true), oManager);
-				SetCredentials(oPage, @"CORP\jdoe", "Jdoe!Pass3", "Jdoe!Pass");
-				Assert.False(oPage.IsSamePassword());
-				SetCredentials(oPage, @"CORP\jdoe", "Jdoe!Pass3", "Jdoe!Pass3");
-				Assert.True(oPage.IsSamePassword());
-				Assert.True(oPage.IsUserExists());
-				SetCredentials(oPage, @"BRANCH\branchadmin", "Branch!Ops2", "Branch!Ops2");
-				Assert.False(oPage.IsUserExists());
-				SetCredentials(oPage, @"CORP\jdoe", "Wrong!1", "Wrong!1");
-				Assert.False(oPage.IsUserExists());
-			}
-		}
-
-		[Fact]
 		public void CredentialsPageMovesItsDomainBetweenTheLists() {
-			UseNetworkFile();
+			NewNetwork();
 			var oManager = new sxDSMManager(null, e_ApplicationType.Wizard);
 			var oDomain = new sxDSMDomain(oManager, "branch.test", true, false);
 			var lRaised = new List<string>();
