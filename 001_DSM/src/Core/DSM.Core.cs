@@ -420,7 +420,7 @@ namespace DSM.Core
                     if (I.Contains("DSM.Service.exe"))
                     {
                         sFileToExtract = I;
-                        sDestinationFile = sFullDir + "\\" + sFileToExtract.Substring(sFileToExtract.LastIndexOf(@"\") + 1);
+                        sDestinationFile = sFullDir + "\\" + Path.GetFileName(sFileToExtract);
 
                         // Overwrites an existing copy on the target so that a reinstall replaces
                         // the binary.
