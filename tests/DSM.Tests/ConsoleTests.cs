@@ -180,14 +180,14 @@ namespace DSM.Tests {
 					Invoke(oForm, "btnDuplicated_Click");
 					DataGridViewRow oRow = Row(oForm, "CORP-PC01");
 					oRow.Cells["bSelectedForChangeSidDataGridViewCheckBoxColumn"].Value = true;
+					// Each step's status, as the machine raises eveRefresh for it (the grid may skip a fast step).
 					var lstSteps = new List<string>();
-					Grid(oForm).CellFormatting += (o, e) => {
-						object oStatus = Row(oForm, "CORP-PC01").Cells["sStatusAfterChangingSidDataGridViewTextBoxColumn"].Value;
-						if (oStatus != null && !lstSteps.Contains((string)oStatus)) lstSteps.Add((string)oStatus);
-					};
+					var oMachine = (sxDSMBindableMachine)oRow.DataBoundItem;
+					oMachine.eveRefresh += (o, e) => { lock (lstSteps) lstSteps.Add(oMachine.sStatusAfterChangingSid); };
 
 					Assert.Equal(1, oForm.ResolveTicked());
-					Assert.True(Until(() => lstSteps.Contains("Duplication succesfully resolved.")), string.Join(" | ", lstSteps));
+					Assert.True(Until(() => { lock (lstSteps) return lstSteps.Contains("Duplication succesfully resolved."); }), string.Join(" | ", lstSteps));
+					Assert.Equal("Duplication succesfully resolved.", Row(oForm, "CORP-PC01").Cells["sStatusAfterChangingSidDataGridViewTextBoxColumn"].Value);
 					Assert.Contains("Changing sid without rebooting...", lstSteps);
 					Assert.Contains("/n", File.ReadAllText(sLog));
 					Assert.Equal("Pending rediscovery", DatabaseRows()["CORP-PC01"]["LastError"]);

@@ -96,6 +96,8 @@ namespace DSM.Tests {
 			oSid.sPsNewSidPath = Path.Combine(RepoRoot(), "stubs", "bin", "NewSID.exe");
 			ChangeSid(oSid);
 			Assert.Equal("Duplication succesfully resolved.", oSid.sStatusAfterChangingSid);
+			// The last refresh is raised just after the done event.
+			for (int i = 0; i < 100 && iRefreshes < 3; i++) Thread.Sleep(100);
 			Assert.True(iRefreshes >= 3);
 			Assert.Equal(2, File.ReadAllLines(sLog).Length);
 			DataRow oRow = MachineRows(oManager)["CORP-PC01"];

@@ -438,13 +438,14 @@ namespace DSM.Core
                     // is recorded before the caller is released through the event.
                     WriteToDB(_oManager.oSEncryptor.Decrypt(_oManager.sConnectionString));
                     
-                    // The event is set after the database write, so a waiter in ReDiscover sees
-                    // the stored result unless its timeout elapses first.
-                    if (oMRE != null) oMRE.Set();
                     if (this._eveScanned != null)
                     {
                         this._eveScanned(this, null);
                     }
+                    // The event is set after the database write and the scanned notice, so a waiter
+                    // (ReDiscover, a domain's discovery clearing its status) sees the stored result
+                    // unless its timeout elapses first.
+                    if (oMRE != null) oMRE.Set();
                 }
         }
         public void WriteToDB(string sConnectionString)
