@@ -8,31 +8,31 @@ namespace DevComponents.DotNetBar
 
     public enum eGradientType { GlassAngle45 }
 
-    public enum eStyleBorderType { None, Solid, Etched }
+    public enum eStyleBorderType { Solid, Etched }
 
     public enum eCornerType { Square, Rounded }
 
-    public enum eBorderType { None, SingleLine }
+    public enum eBorderType { SingleLine }
 
-    public enum eStyleTextAlignment { Near, Center, Far }
+    public enum eStyleTextAlignment { Center }
 
-    public enum eColorSchemePart { None, PanelText, PanelBackground, PanelBackground2, PanelBorder }
+    public enum eColorSchemePart { PanelText, PanelBackground, PanelBackground2, PanelBorder }
 
     public enum eDotNetBarStyle { Office2007 }
 
     public enum eOrientation { Horizontal, Vertical }
 
-    public enum eHorizontalItemsAlignment { Left, Center, Right }
+    public enum eHorizontalItemsAlignment { Left, Right }
 
-    public enum eButtonStyle { Default, ImageAndText }
+    public enum eButtonStyle { ImageAndText }
 
     public enum eImagePosition { Left, Top }
 
-    /// <summary>True/False force a wizard button on/off; Auto lets the wizard decide from the page order.</summary>
-    public enum eWizardButtonState { Auto, True, False }
+    /// <summary>False forces a wizard button off; Auto lets the wizard decide from the page order.</summary>
+    public enum eWizardButtonState { Auto, False }
 }
 
 namespace DevComponents.DotNetBar.Rendering
 {
-    public enum eOffice2007ColorScheme { Blue, Black, Silver }
+    public enum eOffice2007ColorScheme { Black, Silver }
 }

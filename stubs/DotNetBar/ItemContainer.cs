@@ -1,6 +1,6 @@
 // Stand-in for DevComponents.DotNetBar (a commercial WinForms control set), written from its callers:
 // what ItemPanel and RibbonBar share: an Items collection whose items show as buttons, stacked
-// (vertical) or in a row aligned left, centre or right.
+// (vertical) or in a row aligned left or right.
 using System.Collections.ObjectModel;
 using System.Drawing;
 using System.Windows.Forms;
@@ -50,7 +50,6 @@ namespace DevComponents.DotNetBar
                 if (oItem.Visible) iWidth += ButtonWidth(oItem) + 2;
             int iLeft = oArea.Left;
             if (eAlignment == eHorizontalItemsAlignment.Right) iLeft = oArea.Right - iWidth;
-            else if (eAlignment == eHorizontalItemsAlignment.Center) iLeft = oArea.Left + (oArea.Width - iWidth) / 2;
             foreach (BaseItem oItem in _oItems)
             {
                 if (!oItem.Visible) continue;

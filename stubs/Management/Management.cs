@@ -13,11 +13,7 @@ namespace System.Management
 {
     public enum ImpersonationLevel
     {
-        Default = 0,
-        Anonymous = 1,
-        Identify = 2,
-        Impersonate = 3,
-        Delegate = 4
+        Impersonate = 3
     }
 
     public class ConnectionOptions
@@ -26,12 +22,6 @@ namespace System.Management
         public ImpersonationLevel Impersonation { get; set; }
         public string Username { get; set; }
         public string Password { get; set; }
-
-        public ConnectionOptions()
-        {
-            Timeout = TimeSpan.MaxValue;
-            Impersonation = ImpersonationLevel.Impersonate;
-        }
     }
 
     public class ObjectGetOptions
@@ -57,11 +47,6 @@ namespace System.Management
         {
             Path = sPath;
         }
-
-        public override string ToString()
-        {
-            return Path;
-        }
     }
 
     public class ObjectQuery
@@ -82,7 +67,6 @@ namespace System.Management
     {
         public ManagementPath Path { get; set; }
         public ConnectionOptions Options { get; set; }
-        public bool IsConnected { get; private set; }
 
         public ManagementScope(string sPath, ConnectionOptions oOptions)
         {
@@ -142,24 +126,21 @@ namespace System.Management
             {
                 throw new ManagementException("Invalid namespace ");
             }
-            IsConnected = true;
             return oComputer;
         }
     }
 
     public class PropertyData
     {
-        public string Name { get; private set; }
         public object Value { get; set; }
 
-        internal PropertyData(string sName, object oValue)
+        internal PropertyData(object oValue)
         {
-            Name = sName;
             Value = oValue;
         }
     }
 
-    public class PropertyDataCollection : IEnumerable
+    public class PropertyDataCollection
     {
         private readonly Dictionary<string, PropertyData> _dictProperties = new Dictionary<string, PropertyData>(StringComparer.OrdinalIgnoreCase);
 
@@ -173,21 +154,11 @@ namespace System.Management
             }
         }
 
-        public int Count
-        {
-            get { return _dictProperties.Count; }
-        }
-
         internal void Set(string sName, object oValue)
         {
             PropertyData oProperty;
             if (_dictProperties.TryGetValue(sName, out oProperty)) oProperty.Value = oValue;
-            else _dictProperties[sName] = new PropertyData(sName, oValue);
-        }
-
-        public IEnumerator GetEnumerator()
-        {
-            return _dictProperties.Values.GetEnumerator();
+            else _dictProperties[sName] = new PropertyData(oValue);
         }
     }
 
@@ -222,11 +193,6 @@ namespace System.Management
         internal ManagementObjectCollection(List<ManagementBaseObject> lObjects)
         {
             _lObjects = lObjects;
-        }
-
-        public int Count
-        {
-            get { return _lObjects.Count; }
         }
 
         public IEnumerator GetEnumerator()

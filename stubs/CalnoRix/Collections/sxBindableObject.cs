@@ -1,21 +1,18 @@
 // Stand-in for the maker's sxBindableObject (base class of DSM.Core.sxDSMComputer), written from its callers:
-// a data-binding base that tells bound controls when a property changed.
-using System;
+// a data-binding base; bound lists (BindingList) see it as INotifyPropertyChanged. The callers raise no change.
 using System.ComponentModel;
 
 namespace CalnoRix.Collections
 {
     public class sxBindableObject : INotifyPropertyChanged
     {
-        public event PropertyChangedEventHandler PropertyChanged;
-
-        protected virtual void OnPropertyChanged(string sPropertyName)
+        /// <summary>
+        /// Nothing raises it, so no handler is kept.
+        /// </summary>
+        public event PropertyChangedEventHandler PropertyChanged
         {
-            PropertyChangedEventHandler eveHandler = PropertyChanged;
-            if (eveHandler != null)
-            {
-                eveHandler(this, new PropertyChangedEventArgs(sPropertyName));
-            }
+            add { }
+            remove { }
         }
     }
 }

@@ -22,7 +22,6 @@ namespace CalnoRix.Crypto
     public class StringEncryptor
     {
         #region Fields
-        private EncryptionAlgorithm _eAlgorithm;
         private string _sKey;
         private string _sVector;
         #endregion
@@ -44,7 +43,6 @@ namespace CalnoRix.Crypto
         #region Constructors
         public StringEncryptor(EncryptionAlgorithm eAlgorithm)
         {
-            _eAlgorithm = eAlgorithm;
         }
         #endregion
 

@@ -11,7 +11,6 @@ namespace CalnoRix.DS
     {
         #region Fields
         private string _sDomainName;
-        private string _sNetBiosName;
         private DirectoryEntry _oDE;
         #endregion
 
@@ -19,7 +18,6 @@ namespace CalnoRix.DS
         internal dsDomain(XElement oDomain)
         {
             _sDomainName = sxNetworkFile.Attr(oDomain, "name");
-            _sNetBiosName = sxNetworkFile.Attr(oDomain, "netbiosName");
         }
         #endregion
 
@@ -30,11 +28,6 @@ namespace CalnoRix.DS
         public string DomainName
         {
             get { return _sDomainName; }
-        }
-
-        public string NetBiosName
-        {
-            get { return _sNetBiosName; }
         }
 
         /// <summary>

@@ -30,7 +30,6 @@ namespace CalnoRix.DataBase
     {
         #region Fields
         private string _sConnectionString;
-        private eDBType _eDBType;
         private SqlConnection _oTransConnection;
         private SqlTransaction _oTransaction;
         #endregion
@@ -39,7 +38,6 @@ namespace CalnoRix.DataBase
         public sxDBAccess(string sConnectionString, eDBType eType)
         {
             _sConnectionString = sConnectionString;
-            _eDBType = eType;
         }
         #endregion
 

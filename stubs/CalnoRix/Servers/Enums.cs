@@ -8,23 +8,17 @@ namespace CalnoRix.Servers
         start_pending = 2,
         stop_pending = 3,
         running = 4,
-        continue_pending = 5,
-        pause_pending = 6,
         paused = 7
     }
 
     public enum e_Service_Type
     {
-        win32_own_process = 0x10,
-        win32_share_process = 0x20
+        win32_own_process = 0x10
     }
 
     public enum e_Service_Start_Type
     {
-        boot = 0,
-        system = 1,
         auto = 2,
-        demand = 3,
         disabled = 4
     }
 }

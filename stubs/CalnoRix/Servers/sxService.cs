@@ -29,7 +29,6 @@ namespace CalnoRix.Servers
         #endregion
 
         #region Properties
-        public string sServiceName { get { return _sServiceName; } }
         public string sServiceDisplayName { get { return _sServiceDisplayName; } }
         /// <summary>
         /// The account the service logs on as (LocalSystem, or DOMAIN\user).

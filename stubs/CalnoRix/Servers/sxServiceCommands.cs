@@ -32,11 +32,6 @@ namespace CalnoRix.Servers
         {
             get { return _sLastError; }
         }
-
-        public string sServerName
-        {
-            get { return _sServerName; }
-        }
         #endregion
 
         #region Functions

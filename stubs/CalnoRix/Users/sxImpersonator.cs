@@ -14,7 +14,6 @@ namespace CalnoRix.Users
         private string _sUserName;
         private string _sDomain;
         private SecureString _ssPassword;
-        private bool _bImpersonating;
         #endregion
 
         #region Constructors
@@ -23,13 +22,6 @@ namespace CalnoRix.Users
             _sUserName = sUserName;
             _sDomain = sDomain;
             _ssPassword = ssPassword;
-        }
-        #endregion
-
-        #region Properties
-        public bool bIsImpersonating
-        {
-            get { return _bImpersonating; }
         }
         #endregion
 
@@ -51,12 +43,10 @@ namespace CalnoRix.Users
             {
                 throw new Exception("An unexpected error occurred while impersonating '" + _sDomain + "\\" + _sUserName + "'." + Environment.NewLine + "Logon failure: unknown user name or bad password.");
             }
-            _bImpersonating = true;
         }
 
         public void UndoImpersonation()
         {
-            _bImpersonating = false;
         }
 
         public void Dispose()

@@ -1,10 +1,9 @@
 // Stand-in for DevComponents.DotNetBar (a commercial WinForms control set), written from its callers:
 // the masked text box with a clear button. A MaskedTextBox and, when ButtonClear.Visible is set, a
 // small clear button (a cross) at its right (side by side in one control: Mono does not show children inside a
-// text box). The button raises ButtonClearClick and, unless a handler cancels, empties the text.
+// text box). The button empties the text.
 // The mask settings the designers assign are passed to the inner box.
 using System;
-using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using DevComponents.DotNetBar.PresentationClasses;
@@ -100,8 +99,6 @@ namespace DevComponents.DotNetBar.Controls
         }
         #endregion
 
-        public event CancelEventHandler ButtonClearClick;
-
         /// <summary>Draws the cross itself: a 20 px button has no room for its text under Mono.</summary>
         private void btnClear_Paint(object sender, PaintEventArgs e)
         {
@@ -115,10 +112,7 @@ namespace DevComponents.DotNetBar.Controls
 
         private void btnClear_Click(object sender, EventArgs e)
         {
-            CancelEventArgs oArgs = new CancelEventArgs();
-            ButtonClearClick?.Invoke(this, oArgs);
-            if (!oArgs.Cancel)
-                Text = string.Empty;
+            Text = string.Empty;
         }
     }
 }

@@ -16,7 +16,6 @@ namespace DSM.Wizard.DLL
         #region Private fields
 
         private sxDSMDomain _oDomain;
-        private sxDSMManager _oManager;
         /// <summary>
         /// Set while Init fills the fields, so that the check box raises no events then.
         /// </summary>
@@ -84,7 +83,6 @@ namespace DSM.Wizard.DLL
             try
             {
                 _oDomain = oDomain;
-                _oManager = oManager;
                 lblDomain.Text = (oDomain == null) ? String.Empty : oDomain.sDomainName;
                 chkSelected.Checked = (oDomain != null) && oDomain.bIsSelected;
                 chkImpersonate.Checked = (oDomain != null) && oDomain.bImpersonated;

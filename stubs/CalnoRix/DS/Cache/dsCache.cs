@@ -97,11 +97,6 @@ namespace CalnoRix.DS.Cache
             return sxNetworkFile.Domains(sxNetworkFile.Load()).Select(d => new dsDomain(d)).ToArray();
         }
 
-        public int Count
-        {
-            get { return GetDomains().Length; }
-        }
-
         public IEnumerator<dsDomain> GetEnumerator()
         {
             return ((IEnumerable<dsDomain>)GetDomains()).GetEnumerator();
