@@ -1,5 +1,4 @@
 using System;
-using System.Resources;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using DSM.Console.DLL;
@@ -13,16 +12,6 @@ namespace DSM.Wizard.DLL
     /// </summary>
     public partial class ucPageSchedule : UserControl
     {
-        #region Private fields
-
-        /// <summary>
-        /// DSM.Core's resources, which hold the names of the settings in the database (its resource
-        /// class is internal to DSM.Core).
-        /// </summary>
-        private static readonly ResourceManager _oCoreResources = new ResourceManager("DSM.Core.Properties.Resources", typeof(sxDSMManager).Assembly);
-
-        #endregion
-
         #region Constructor
 
         public ucPageSchedule()
@@ -64,7 +53,7 @@ namespace DSM.Wizard.DLL
             try
             {
                 string sConString = oManager.oSEncryptor.Decrypt(oManager.sConnectionString);
-                string[] arrNames = new string[] { _oCoreResources.GetString("dbInterval1"), _oCoreResources.GetString("dbInterval2"), _oCoreResources.GetString("dbInterval3"), _oCoreResources.GetString("dbInterval4") };
+                string[] arrNames = new string[] { DSM.Core.Properties.Resources.dbInterval1, DSM.Core.Properties.Resources.dbInterval2, DSM.Core.Properties.Resources.dbInterval3, DSM.Core.Properties.Resources.dbInterval4 };
                 for (int i = 0; i < arrNames.Length; i++)
                 {
                     arrRows[i].Init(sxDSMDataBase.GetValueFromSettingsTemp(sConString, arrNames[i]));

@@ -1,5 +1,4 @@
 using System;
-using System.Resources;
 using System.Windows.Forms;
 using DevComponents.DotNetBar;
 using CalnoRix.DS.Cache;
@@ -15,12 +14,6 @@ namespace DSM.Wizard.DLL
     public partial class ucPageService : UserControl
     {
         #region Private fields
-
-        /// <summary>
-        /// DSM.Core's resources, which hold the names of the settings in the database (its resource
-        /// class is internal to DSM.Core).
-        /// </summary>
-        private static readonly ResourceManager _oCoreResources = new ResourceManager("DSM.Core.Properties.Resources", typeof(sxDSMManager).Assembly);
 
         private sxDSMManager _oManager;
 
@@ -67,10 +60,10 @@ namespace DSM.Wizard.DLL
             {
                 _oManager = oManager;
                 string sConString = _oManager.oSEncryptor.Decrypt(_oManager.sConnectionString);
-                string sServer = sxDSMDataBase.GetValueFromSettings(sConString, _oCoreResources.GetString("dbInstalledServer"));
+                string sServer = sxDSMDataBase.GetValueFromSettings(sConString, DSM.Core.Properties.Resources.dbInstalledServer);
                 txtServer.Text = String.IsNullOrEmpty(sServer) ? Environment.MachineName : sServer;
-                txtUser.Text = sxDSMDataBase.GetValueFromSettings(sConString, _oCoreResources.GetString("dbUserName"));
-                txtPassword.Text = _oManager.oSEncryptor.Decrypt(sxDSMDataBase.GetValueFromSettings(sConString, _oCoreResources.GetString("dbPassword")));
+                txtUser.Text = sxDSMDataBase.GetValueFromSettings(sConString, DSM.Core.Properties.Resources.dbUserName);
+                txtPassword.Text = _oManager.oSEncryptor.Decrypt(sxDSMDataBase.GetValueFromSettings(sConString, DSM.Core.Properties.Resources.dbPassword));
                 chkOtherAccount.Checked = !String.IsNullOrEmpty(txtUser.Text);
                 bool bPing;
                 if (bool.TryParse(sxDSMDataBase.GetValueFromSettingsTemp(sConString, Properties.Resources.DB_IncludePingWarnings), out bPing))
