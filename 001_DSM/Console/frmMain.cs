@@ -114,23 +114,24 @@ namespace DSM.Console
         }
 
         /// <summary>
-        /// Deletes the selected machines; returns the ones that failed.
+        /// Deletes the selected machines and reads the list again; returns the ones that failed.
         /// </summary>
         internal List<string> DeleteSelected()
         {
             List<string> lstErrorMachines;
             _oMachineList.DeleteMachines(dgvMachines.SelectedRows, out lstErrorMachines);
+            LoadMachines(_bDuplicatedOnly);
             return lstErrorMachines;
         }
 
         /// <summary>
-        /// Discovers the selected machines again; returns the ones that failed.
+        /// Discovers the selected machines again and reads the list again; returns the ones that failed.
         /// </summary>
         internal List<string> RediscoverSelected()
         {
             List<string> lstErrorMachines;
             _oMachineList.Rediscover(dgvMachines.SelectedRows, out lstErrorMachines);
-            _oMachineList.lBindableMachines.ResetBindings();
+            LoadMachines(_bDuplicatedOnly);
             return lstErrorMachines;
         }
 

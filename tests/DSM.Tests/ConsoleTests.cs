@@ -145,6 +145,7 @@ namespace DSM.Tests {
 				Assert.Equal("", string.Join("\n", oForm.DeleteSelected()));
 
 				Assert.DoesNotContain("CORP-PC03", Names(oForm));
+				Assert.StartsWith("Machines: 6, duplicated: 4.", Status(oForm));
 				Assert.DoesNotContain("\"CORP-PC03\"", File.ReadAllText(Environment.GetEnvironmentVariable("DSM_NETWORK_FILE")));
 				Assert.False(DatabaseRows().ContainsKey("CORP-PC03"));
 			}
@@ -159,6 +160,8 @@ namespace DSM.Tests {
 				Select(oForm, "CORP-PC02");
 				Assert.Equal("", string.Join("\n", oForm.RediscoverSelected()));
 				Assert.Equal("S-1-5-21-111-222-333", Row(oForm, "CORP-PC02").Cells["sMachineSidDataGridViewTextBoxColumn"].Value);
+				Assert.Equal(sxDSMComputer.e_DuplicationType.NONE, Row(oForm, "CORP-PC01").Cells["iDupStatusDataGridViewTextBoxColumn"].Value);
+				Assert.StartsWith("Machines: 7, duplicated: 2.", Status(oForm));
 			}
 			// Its SID no longer matches CORP-PC01's: neither is a duplicate now.
 			Dictionary<string, DataRow> dictRows = DatabaseRows();
