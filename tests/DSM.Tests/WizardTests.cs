@@ -42,7 +42,7 @@ namespace DSM.Tests {
 
 		/// <summary>Answers every message box with fnAnswer(text) and fills the connection dialog with sConnection;
 		/// the texts shown are collected.</summary>
-		sealed class Answerer : IDisposable {
+		internal sealed class Answerer : IDisposable {
 			readonly Timer _oTimer = new Timer { Interval = 200 };
 			public readonly List<string> lTexts = new List<string>();
 			public Func<string, DialogResult> fnAnswer = s => DialogResult.OK;
@@ -218,12 +218,21 @@ namespace DSM.Tests {
 			Assert.Equal(@"CORP\Administrator", oCorp["UserName"]);
 			Assert.Equal("Corp!Admin1", oManager.oSEncryptor.Decrypt((string)oCorp["Password"]));
 
+			// A save that fails keeps the form open, and Exit still asks.
+			using (var oConn = new SqlConnection(CONNECTION)) {
+				oConn.Open();
+				new SqlCommand("DROP PROCEDURE usp_SetInterval", oConn).ExecuteNonQuery();
+			}
 			using (var oAnswer = new Answerer { fnAnswer = s => DialogResult.Cancel })
 			using (var oForm = new frmSettings(oManager, null)) {
 				oForm.Show();
+				Click(oForm, "btnSaveClose");
+				Pump();
+				Assert.StartsWith("Error saving Setting", Assert.Single(oAnswer.lTexts));
+				Assert.True(oForm.Visible);
 				Click(oForm, "btnExitNotSave");
 				Pump();
-				Assert.Equal(new[] { "Are you sure you want to cancel changes?" }, oAnswer.lTexts);
+				Assert.Equal("Are you sure you want to cancel changes?", oAnswer.lTexts.Last());
 				Assert.False(oForm.IsDisposed);
 			}
 		}

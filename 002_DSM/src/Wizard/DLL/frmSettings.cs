@@ -100,7 +100,10 @@ namespace DSM.Wizard.DLL
             MakeFontBold(btnService);
         }
 
-        private void SaveSettings()
+        /// <summary>
+        /// Returns true only when everything was saved.
+        /// </summary>
+        private bool SaveSettings()
         {
             try
             {
@@ -113,26 +116,26 @@ namespace DSM.Wizard.DLL
                 // quietly, before anything is written to the database.
                 if (ucTabsDomains1.bAllowSaving == false)
                 {
-                    return;
+                    return false;
                 }
 
                 sxDSMDataBase.SetInterval(_oManager.oSEncryptor.Decrypt(_oManager.sConnectionString), ucPageSchedule1.sIntervals);
                 sxDSMDataBase.ExecSPNonQuery(_oManager.oSEncryptor.Decrypt(_oManager.sConnectionString), "usp_CopyTblSettingsToTemp", null);
 
                 sxDSMDataBase.CopyTblDomains(_oManager.oSEncryptor.Decrypt(_oManager.sConnectionString));
+                return true;
             }
             catch (Exception ex)
             {
-                // Errors are reported here and not rethrown; the caller decides on closing from
-                // bAllowSaving alone.
+                // Errors are reported here and not rethrown; the caller keeps the form open.
                 MessageBoxEx.Show(Properties.Resources.Error_SettingNotSaved + Environment.NewLine + ex.Message, this.Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                return false;
             }
         }
 
         private void frmSettings_FormClosing(object sender, FormClosingEventArgs e)
         {
-            // The flag is never reset, so once Save And Close has been clicked, later closes skip
-            // this prompt.
+            // Set only by a Save And Close that saved, so its own close skips this prompt.
             if (_bClosedByBtn)
             {
                 return;
@@ -149,9 +152,6 @@ namespace DSM.Wizard.DLL
         {
             try
             {
-                // Set before the Close below so FormClosing does not ask about closing without
-                // saving.
-                _bClosedByBtn = true;
                 MakeAllFontNormal();
                 // If the connection test fails, nothing is saved and the form stays open.
                 if (_oManager.TestConnection(true) == false)
@@ -159,9 +159,11 @@ namespace DSM.Wizard.DLL
                     MessageBoxEx.Show(Properties.Resources.Error_SettingNotSaved, this.Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
                     return;
                 }
-                SaveSettings();
-                if (ucTabsDomains1.bAllowSaving == true)
+                if (SaveSettings() && ucTabsDomains1.bAllowSaving == true)
                 {
+                    // Set before the Close below so FormClosing does not ask about closing without
+                    // saving.
+                    _bClosedByBtn = true;
                     this.Close();
                 }
             }

@@ -237,7 +237,7 @@ namespace DSM.Wizard.DLL
                     {
                         if (!_lSelectedDomains.ContainsKey(arrSelDomain.DomainName))
                         {
-                            _lSelectedDomains.Add(arrSelDomain.DomainName, new sxDSMDomain(_oManager, arrSelDomain.DomainName, true, ucPageImpersonate1.bImpersonated));
+                            _lSelectedDomains.Add(arrSelDomain.DomainName, new sxDSMDomain(_oManager, arrSelDomain.DomainName, true, ucPageService1.bImpersonated));
                             _lUnselectedDomains.Remove(arrSelDomain.DomainName);
                         }
                     }
@@ -639,7 +639,7 @@ namespace DSM.Wizard.DLL
                 DialogResult oRes = DevComponents.DotNetBar.MessageBoxEx.Show(Properties.Resources.Question_CloseWithoutSave, this.FindForm().Text, MessageBoxButtons.OKCancel, MessageBoxIcon.Question, MessageBoxDefaultButton.Button2);
                 if (oRes == System.Windows.Forms.DialogResult.Cancel)
                 {
-                    e.Cancel = false;
+                    e.Cancel = true;
                 }
                 else
                 {
