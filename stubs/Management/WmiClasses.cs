@@ -95,7 +95,7 @@ namespace System.Management
             string sKey = Convert.ToString(oInParams["sSubKeyName"]) ?? String.Empty;
             string sValueName = Convert.ToString(oInParams["sValueName"]) ?? String.Empty;
             string sWantedType = WantedType(sMethodName);
-            string sOutName = sWantedType == "REG_DWORD" ? "uValue" : "sValue";
+            string sOutName = sWantedType == "REG_DWORD" || sWantedType == "REG_BINARY" ? "uValue" : "sValue";
 
             var oOut = new ManagementBaseObject();
             oOut[sOutName] = null;

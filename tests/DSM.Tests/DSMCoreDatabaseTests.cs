@@ -73,6 +73,8 @@ namespace DSM.Tests {
 			oReader.SetConnectionStringFromReg();
 			Assert.Equal(sEncrypted, oReader.sConnectionString);
 			Assert.True(oReader.TestConnection(true));
+			// The string shown with its password masked gets the password back.
+			Assert.Equal(CONNECTION, oReader.DecryptPassword(oReader.sConEncryptedPassword(CONNECTION)));
 
 			oReader.sConnectionString = oReader.oSEncryptor.Encrypt(SERVER + ";Database=NoSuchDataBase;");
 			Assert.False(oReader.TestConnection(true));
@@ -122,18 +124,22 @@ namespace DSM.Tests {
 		}
 
 		[Fact]
-		public void CreateDBDropsTheHalfBuiltDataBaseOnFailure() {
+		public void CreateDBKeepsADataBaseThatAlreadyExistedOnFailure() {
 			DropDataBase();
 			using (var oConn = new SqlConnection(SERVER)) {
 				oConn.Open();
-				// A temp settings table of another shape makes seeding the intervals fail.
-				new SqlCommand("CREATE DATABASE DSM_DataBase; CREATE TABLE DSM_DataBase.tblSettingsTemp (Other INT)", oConn).ExecuteNonQuery();
+				// A temp settings table of another shape, holding a row, makes seeding the intervals fail.
+				new SqlCommand("CREATE DATABASE DSM_DataBase; CREATE TABLE DSM_DataBase.tblSettingsTemp (Other INT); INSERT INTO DSM_DataBase.tblSettingsTemp VALUES (7)", oConn).ExecuteNonQuery();
 			}
 			var oManager = new sxDSMManager(null, e_ApplicationType.Service);
 			oManager.sConnectionString = oManager.oSEncryptor.Encrypt(CONNECTION);
 
 			Assert.ThrowsAny<Exception>(() => sxDSMDataBase.CreateDB(oManager));
-			Assert.False(sxDSMDataBase.IsDBExists(SERVER, "DSM_DataBase"));
+			Assert.True(sxDSMDataBase.IsDBExists(SERVER, "DSM_DataBase"));
+			using (var oConn = new SqlConnection(SERVER)) {
+				oConn.Open();
+				Assert.Equal(7, Convert.ToInt32(new SqlCommand("SELECT Other FROM DSM_DataBase.tblSettingsTemp", oConn).ExecuteScalar()));
+			}
 		}
 
 		[Fact]

@@ -6,6 +6,7 @@ using System.IO;
 using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
+using System.Xml.Linq;
 using DSM.Console;
 using DSM.Core;
 using DSM.Service;
@@ -37,14 +38,15 @@ namespace DSM.Tests {
 		#region Jobs
 		[Fact]
 		public void DiscoveryWritesEachComputerAndListsTheDuplicates() {
-			sxDSMManager oManager = NewServiceDataBase();
+			// CORP-PC05's account has no operating system.
+			sxDSMManager oManager = NewServiceDataBase(new XElement("computer", new XAttribute("name", "CORP-PC05")));
 			SetReg("RunDiscover", 1);
 
 			oManager.DiscoverSids();
 
 			Dictionary<string, DataRow> dictRows = MachineRows(oManager);
 			// Default filter: no domain controllers (critical objects), no disabled account (CORP-PC04).
-			Assert.Equal(new[] { "BR-PC01", "BR-PC02", "BR-PC03", "CORP-PC01", "CORP-PC02", "CORP-PC03", "CORP-SRV01" }, dictRows.Keys.OrderBy(s => s));
+			Assert.Equal(new[] { "BR-PC01", "BR-PC02", "BR-PC03", "CORP-PC01", "CORP-PC02", "CORP-PC03", "CORP-PC05", "CORP-SRV01" }, dictRows.Keys.OrderBy(s => s));
 			DataRow oPC01 = dictRows["CORP-PC01"];
 			Assert.Equal("S-1-5-21-3623811015-3361044348-30300820", oPC01["MachineSid"]);
 			Assert.Equal("a1b2c3d4-e5f6-4711-8899-aabbccddee01", oPC01["MachineSusId"]);
@@ -151,6 +153,11 @@ namespace DSM.Tests {
 			Assert.Contains("already stopped", Assert.ThrowsAny<Exception>(() => oService.StopService()).Message);
 			oService.StartService();
 			Assert.True(oService.IsServiceRun());
+			// A start that the service manager refuses is reported.
+			oService.StopService();
+			string sNetwork = Environment.GetEnvironmentVariable("DSM_NETWORK_FILE");
+			File.WriteAllText(sNetwork, File.ReadAllText(sNetwork).Replace("startType=\"auto\" type=\"win32_own_process\"", "startType=\"disabled\" type=\"win32_own_process\""));
+			Assert.Contains("disabled", Assert.ThrowsAny<Exception>(() => oService.StartService()).Message);
 
 			// Mono has no remote registry: installing ends at that step, after the service was registered.
 			Exception oError = Assert.ThrowsAny<Exception>(() => oService.InstallServiceLocal("/opt/dsm", "", "", true));
@@ -169,6 +176,11 @@ namespace DSM.Tests {
 				oLog.LogEntry("verbose line");
 				oLog.LogEntry((int)e_InfoMessages.WARNING_NoPing, sxDSMEventLogManager.e_EvntLevels.WARNING, "No ping from ", "X");
 				Assert.Contains("No ping from X", string.Join("\n", Directory.GetFiles(sDir, "*", SearchOption.AllDirectories).Select(File.ReadAllText)));
+				new sxDSMEventLogManager("DSM").LogEntry(1, sxDSMEventLogManager.e_EvntLevels.INFORMATION, "to DSM");
+				Assert.Contains("to DSM", string.Join("\n", Directory.GetFiles(Path.Combine(sDir, "DSM")).Select(File.ReadAllText)));
+				using (new WizardTests.Answerer()) Assert.Equal("", oLog.GetSignature(new StackTrace()));
+				Assert.StartsWith("FunctionName: GetSignature" + Environment.NewLine + "Parameter: oStack", sxDSMEventLogManager.GetFunctionMembers(typeof(sxDSMEventLogManager).GetMethod("GetSignature").GetParameters()));
+				Assert.Equal("FunctionName: " + Environment.NewLine, sxDSMEventLogManager.GetFunctionMembers(new System.Reflection.ParameterInfo[0]));
 
 				SetReg("VerboseDebug", 0);
 				Assert.False(new sxDSMEventLogManager().bIsVerbose);
@@ -214,6 +226,25 @@ namespace DSM.Tests {
 			Assert.False(Convert.ToBoolean(dictRows["CORP-PC04"]["IsAccountEnabled"]));
 			Assert.False(dictRows.ContainsKey("CORP-DC01"));
 			Assert.False(dictRows.ContainsKey("BR-DC01"));
+		}
+
+		[Fact]
+		public void RemoteRegistryReadsEachValueTypeAndClearsTheLastError() {
+			NewNetwork();
+			string sFile = Environment.GetEnvironmentVariable("DSM_NETWORK_FILE");
+			XDocument oDoc = XDocument.Load(sFile);
+			oDoc.Descendants("computer").Single(c => (string)c.Attribute("name") == "CORP-PC01").Add(
+				new XElement("registryValue", new XAttribute("key", @"SOFTWARE\Test"), new XAttribute("name", "Bin"), new XAttribute("type", "REG_BINARY"), new XAttribute("value", "01 2A FF")),
+				new XElement("registryValue", new XAttribute("key", @"SOFTWARE\Test"), new XAttribute("name", "Multi"), new XAttribute("type", "REG_MULTI_SZ"), new XAttribute("value", "one|two")));
+			oDoc.Save(sFile);
+			var oRegistry = new sxDSMRegistry("CORP-PC01");
+			const sxDSMRegistry.RegBaseKey HKLM = sxDSMRegistry.RegBaseKey.HKEY_LOCAL_MACHINE;
+
+			Assert.Null(oRegistry.GetRegValue(HKLM, @"SOFTWARE\Test", "Missing", sxDSMRegistry.RegDataType.REG_SZ));
+			Assert.NotEmpty(oRegistry.sLastError);
+			Assert.Equal("01-2A-FF", oRegistry.GetRegValue(HKLM, @"SOFTWARE\Test", "Bin", sxDSMRegistry.RegDataType.REG_BINARY));
+			Assert.Empty(oRegistry.sLastError);
+			Assert.Equal("one" + Environment.NewLine + "two", oRegistry.GetRegValue(HKLM, @"SOFTWARE\Test", "Multi", sxDSMRegistry.RegDataType.REG_MULTI_SZ));
 		}
 
 		[Fact]

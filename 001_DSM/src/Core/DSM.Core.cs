@@ -105,6 +105,8 @@ namespace DSM.Core
                     || _oService.eServiceState == e_ServiceState.stop_pending)
                 {
                     _oSrvCommand.StartService(this.sServiceName);
+                    if (_oSrvCommand.sLastError != null)
+                        throw new Exception(_oSrvCommand.sLastError);
                     if (_oSrvCommand != null)
                     {
                         // The service is looked up again on a fresh connection so that its state
@@ -123,9 +125,8 @@ namespace DSM.Core
 
 
                 // Reached only when the state after the start is neither running nor
-                // start_pending; a null sLastError lets the method return normally even then.
-                if (_oSrvCommand.sLastError != null)
-                    throw new Exception(_oSrvCommand.sLastError);
+                // start_pending.
+                throw new Exception(_oSrvCommand.sLastError ?? "The service is " + _oService.eServiceState + ".");
             }
             catch (Exception eError)
             {
@@ -467,6 +468,7 @@ namespace DSM.Core
                 // DeleteSubKeyTree throws when the key is absent; that failure is only logged, so
                 // the uninstall still goes on.
                 regMainKey.DeleteSubKeyTree(Properties.Resources.RegistryRoot);
+                regMainKey.Close();
             }
             catch (Exception eError)
             {

@@ -316,14 +316,13 @@ namespace DSM.Core
                     if (cds != null)
                     { cds.Dispose(false); }
                 }
-                // Missing cache keys are swallowed, so the OS fields and even _sComputerName can
-                // stay at their defaults; in that case _sComputerName remains empty.
+                // "$" is removed so the name can be used as a host name for ping, WMI and the
+                // remote registry.
+                _sComputerName = sComputerName.Replace("$", String.Empty);
+                // Missing cache keys are swallowed, so the OS fields can stay at their defaults.
                 try
                 {
                     _sOS = oCachedObjectData.dictValues["operatingsystem"].ToString();
-                    // "$" is removed so the name can be used as a host name for ping, WMI and the
-                    // remote registry.
-                    _sComputerName = sComputerName.Replace("$", String.Empty);
                     _sOSServicePack = oCachedObjectData.dictValues["operatingsystemservicepack"].ToString();
                 }
                 catch
@@ -405,9 +404,11 @@ namespace DSM.Core
                         return;
                     }
                     // GetSusId resets _sLastError at its start, so an error left by GetSID is
-                    // overwritten; the stored error reflects the SusId lookup.
+                    // put back when the SusId lookup leaves none.
                     _sMachineSid = this.GetSID();
+                    string sSidError = _sLastError;
                     _sMachineSusId = this.GetSusId();
+                    if (String.IsNullOrEmpty(_sLastError)) _sLastError = sSidError;
                     if (_sMachineSid == null)
                         _sMachineSid = String.Empty;
                     if (_sMachineSusId == null)
@@ -632,7 +633,9 @@ namespace DSM.Core
         {
             try
             {
-                new dsComputer(this.sDomainName, this.sComputerName + "$").DeleteTree();
+                dsComputer oComputer = new dsComputer(this.sDomainName, this.sComputerName + "$");
+                oComputer.DeleteTree();
+                oComputer.Dispose(false);
                 sxDSMDataBase.DeleteMachine(this.sDomainName, this.sComputerName, _oManager);
             }
             catch (Exception ex)
@@ -684,8 +687,8 @@ namespace DSM.Core
                 }
                 ManagementScope oManScope = new ManagementScope("\\\\" + _sComputerName + "\\root\\cimv2", oOptions);
 
-                ManagementObjectSearcher oSearcher = new ManagementObjectSearcher(oManScope, oObjectQuery);
-                ManagementObjectCollection oCollection = oSearcher.Get();
+                using (ManagementObjectSearcher oSearcher = new ManagementObjectSearcher(oManScope, oObjectQuery))
+                using (ManagementObjectCollection oCollection = oSearcher.Get())
                 foreach (ManagementObject oObj in oCollection)
                 {
                     // If the query returns more than one row, the last row read wins; normally
@@ -788,13 +791,15 @@ namespace DSM.Core
                 oProc.StartInfo.RedirectStandardError = true;
                 oProc.StartInfo.RedirectStandardOutput = true;
                 oProc.Start();
-                // Waits at most iTimerChangeSid milliseconds; streams are read only after exit, so
-                // a process that fills its output buffer can run until this timeout.
+                // Both streams are read while the process runs, so a full pipe does not block it;
+                // the wait lasts at most iTimerChangeSid milliseconds.
+                System.Threading.Tasks.Task<string> tOutput = oProc.StandardOutput.ReadToEndAsync();
+                System.Threading.Tasks.Task<string> tError = oProc.StandardError.ReadToEndAsync();
                 oProc.WaitForExit(Convert.ToInt32(Resources.iTimerChangeSid));
                 if (oProc.HasExited)
                 {
-                    sOutput = oProc.StandardOutput.ReadToEnd();
-                    sError = oProc.StandardError.ReadToEnd();
+                    sOutput = tOutput.Result;
+                    sError = tError.Result;
                 }
                 else
                 {
@@ -811,6 +816,10 @@ namespace DSM.Core
                 _sLastError = "An unexpected error occured while running '" + sProc + "'.\nArgs:\n" + sArgs + "\nStandard Error:\n" + sError +
                     "\nStandard Output:\n" + sOutput + "\nException:\n" + e.Message;
                 throw new Exception(_sLastError);
+            }
+            finally
+            {
+                if (oProc != null) oProc.Dispose();
             }
         }
 
@@ -883,9 +892,8 @@ namespace DSM.Core
                                 var astrDelimeter = new[] { "\r\n" };
                                 var astrArrErrMsg = stdError.Split(astrDelimeter, StringSplitOptions.RemoveEmptyEntries);
                                 // Takes the last non-empty line of standard error as the short
-                                // reason; if standard error is empty the array has no elements and
-                                // indexing throws.
-                                sError = astrArrErrMsg[astrArrErrMsg.Length - 1];
+                                // reason, or none when standard error is empty.
+                                sError = astrArrErrMsg.Length > 0 ? astrArrErrMsg[astrArrErrMsg.Length - 1] : String.Empty;
                                 _sStatusAfterChangingSid = String.Format("Preparing failed. PsExecPath: {0}, ExitCode: {1}, Error: {2}, OutPut: {3}", _sPsExecPath, iExitCode.ToString(), stdError, sError);
                                 _imgStatus = Resources.RedX_16;
                                 return;
@@ -927,7 +935,7 @@ namespace DSM.Core
                                 string sError2 = String.Empty;
                                 var astrDelimeter = new[] { "\r\n" };
                                 var astrArrErrMsg2 = stdError.Split(astrDelimeter, StringSplitOptions.RemoveEmptyEntries);
-                                sError2 = astrArrErrMsg2[astrArrErrMsg2.Length - 1];
+                                sError2 = astrArrErrMsg2.Length > 0 ? astrArrErrMsg2[astrArrErrMsg2.Length - 1] : String.Empty;
                                 _sStatusAfterChangingSid = "Changing sid was failed. " + sError2;
                                 _imgStatus = Resources.RedX_16;
                                 return;
@@ -958,7 +966,7 @@ namespace DSM.Core
                             // The Windows Update service must be stopped before SusClientId is
                             // removed, or it can rewrite the old value.
                             oSusService = oCompSV.GetService("wuauserv");
-                            if (oSusService.sLastError != null)
+                            if (oSusService != null && oSusService.sLastError != null)
                             {
                                 throw new Exception(oSusService.sLastError);
                             }
@@ -1012,7 +1020,7 @@ namespace DSM.Core
                             if (bAllGood)
                             {
                                 oSusService = oCompSV.GetService("wuauserv");
-                                if (oSusService.sLastError != null)
+                                if (oSusService != null && oSusService.sLastError != null)
                                 {
                                     throw new Exception(oSusService.sLastError);
                                 }

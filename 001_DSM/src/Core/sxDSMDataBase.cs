@@ -46,11 +46,13 @@ namespace DSM.Core
                 // instead of an exception.
                 if (regkey.ValueCount == 0)
                 {
+                    regkey.Close();
                     return string.Empty;
                 }
 
                 // A missing value becomes an empty string through Convert.ToString(null).
                 sTempConStr = Convert.ToString(regkey.GetValue(Resources.sConnectionString));
+                regkey.Close();
 
                 return sTempConStr;
             }
@@ -70,6 +72,7 @@ namespace DSM.Core
             {
                 RegistryKey regKey = Registry.LocalMachine.CreateSubKey(Resources.RegistryRoot);
                 regKey.SetValue(Resources.sConnectionString, sConnectionString);
+                regKey.Close();
             }
             catch (Exception ex)
             {
@@ -626,24 +629,27 @@ namespace DSM.Core
         /// <summary>
         /// Creates the database if it is missing, then runs every table script, stored procedure
         /// script and the symmetric key script, and seeds the default intervals and settings. Any
-        /// failure drops the database and rethrows the message.
+        /// failure drops the database if this call created it, and rethrows the message.
         /// </summary>
         public static void CreateDB(sxDSMManager oManager)
         {
             sxDBAccess oDB = null;
             string temp = oManager.oSEncryptor.Decrypt(oManager.sConnectionString);
+            // Removes "Database=<name>;" so the first connection reaches the server without
+            // naming a database that may not exist yet. The match is exact text, so a
+            // different spelling, spacing or a missing trailing semicolon leaves the name in
+            // place.
+            string sServer = temp.Replace(string.Format("Database={0};", Resources.DataBaseName), string.Empty);
+            bool bCreated = false;
 
             try
             {
-                // Removes "Database=<name>;" so the first connection reaches the server without
-                // naming a database that may not exist yet. The match is exact text, so a
-                // different spelling, spacing or a missing trailing semicolon leaves the name in
-                // place.
-                using (oDB = new sxDBAccess(temp.Replace(string.Format("Database={0};", Resources.DataBaseName), string.Empty),eDBType.SQLServer))
+                using (oDB = new sxDBAccess(sServer,eDBType.SQLServer))
                 {
                     if (!oDB.IsExists(Resources.DataBaseName))
                     {
                         oDB.ExecTextCommand(Resources.dbScriptCreateDB);
+                        bCreated = true;
                     }
                 }
 
@@ -705,9 +711,9 @@ namespace DSM.Core
             {
                 if (oDB != null) oDB.Dispose();
 
-                // Rolls back a half-built install. A failure inside DropDB replaces the original
-                // error.
-                DropDB(temp);
+                // Rolls back a half-built install: only a database this call created is dropped,
+                // through the server connection, so a database that already held data is kept.
+                if (bCreated) DropDB(sServer);
                 
                 throw new Exception(exc.Message);
             }
@@ -1121,6 +1127,7 @@ namespace DSM.Core
             {
                 RegistryKey regKey = Registry.LocalMachine.CreateSubKey(RegistryRoot);
                 sToReturn = Convert.ToString(sxRegFunctions.GetRegValueWithDefault(regKey, "LDAPFilter", "(&(objectclass=computer)(!IsCriticalSystemObject=TRUE)(!userAccountControl:1.2.840.113556.1.4.803:=2))", RegistryValueKind.String));
+                regKey.Close();
 
                 // A custom filter without that exclusion is wrapped in it. For example, "(cn=PC*)"
                 // becomes "(&(!IsCriticalSystemObject=TRUE)(cn=PC*))". The check ignores case.

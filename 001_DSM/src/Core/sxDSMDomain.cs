@@ -260,16 +260,14 @@ namespace DSM.Core
                 {
                     _oManager.oEventLogManager.LogEntry("Trying to get computers from domain " + this.sImpersonteDomain + " with LDAP Filter '" + sLDAPFilter + "'");
                 }
-                // The search passes _sLDAPFilter directly, not the sLDAPFilter property, so the
-                // default filter is used only if that property was read earlier, as the verbose
-                // log line just above does.
+                // The sLDAPFilter property gives the default filter when none is set.
                 dsObjectsCache oDomainComputersCache = dsCache.AddObjectsCacheInstance(
                     false,
                     _oDomain.DomainName,
                     "name",
                     new string[] { "lastLogonTimestamp", "operatingSystem", "operatingSystemServicePack" },
                     _oDomain.oDE,
-                    _sLDAPFilter,
+                    sLDAPFilter,
                     SearchScope.Subtree
                     );
                 

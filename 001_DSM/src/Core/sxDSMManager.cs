@@ -430,6 +430,8 @@ namespace DSM.Core
                 {
                     if (sDecConAr[i].ToLower().IndexOf("pass") != -1)
                     {
+                        // Kept so that DecryptPassword can put the password part back.
+                        _sPassword = sDecConAr[i];
                         sDecConAr[i] = sDecConAr[i].Replace(sDecConAr[i], "<Password>");
                     }
                 }

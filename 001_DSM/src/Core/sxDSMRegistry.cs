@@ -140,6 +140,7 @@ namespace DSM.Core
         {
             try
             {
+                _sLastError = String.Empty;
                 //Create an object query and pass the WMI Class as argument.      
                 ObjectQuery oObjectQuery = new ObjectQuery("SELECT * FROM Win32_Registry");
 
@@ -172,9 +173,9 @@ namespace DSM.Core
 
                 //Create the ManagementObjectSearcher and pass-in two arguments
                 //the scope and query object
-                ManagementObjectSearcher oObjectSearcher = new ManagementObjectSearcher(oManagementScopeResult, oObjectQuery);
+                using (ManagementObjectSearcher oObjectSearcher = new ManagementObjectSearcher(oManagementScopeResult, oObjectQuery))
                 //Call the Get method of ManagementObjectSearcher class to retrieve the registry information
-                ManagementObjectCollection oObjectCollection = oObjectSearcher.Get();
+                using (ManagementObjectCollection oObjectCollection = oObjectSearcher.Get())
 
                 //loop through the collection to get the values
                 foreach (ManagementObject oManagementObject in oObjectCollection)
@@ -241,6 +242,7 @@ namespace DSM.Core
             
             try
             {
+                _sLastError = String.Empty;
 
                 ConnectionOptions oConnectionOptions = new ConnectionOptions();
                 oConnectionOptions.Timeout = new TimeSpan(0, 0, 30);
@@ -275,8 +277,8 @@ namespace DSM.Core
                     {
                         case RegDataType.REG_SZ:
                             sCPMethodName = "GetStringValue";
-                            // The output property is sValue for every string type and uValue only
-                            // for DWORD; binary and multi-string results come back as arrays.
+                            // The output property is sValue for the string types and uValue for
+                            // DWORD and binary; binary and multi-string results come back as arrays.
                             sValueType = "sValue";
                             break;
                         case RegDataType.REG_EXPAND_SZ:
@@ -285,7 +287,7 @@ namespace DSM.Core
                             break;
                         case RegDataType.REG_BINARY:
                             sCPMethodName = "GetBinaryValue";
-                            sValueType = "sValue";
+                            sValueType = "uValue";
                             break;
                         case RegDataType.REG_DWORD:
                             sCPMethodName = "GetDWORDValue";
@@ -310,10 +312,11 @@ namespace DSM.Core
                     UInt32 uiErrorCode = (UInt32) oOutParams.Properties["ReturnValue"].Value;
                     if (uiErrorCode == 0)
                     {
-                        // Convert.ToString on an array yields its type name rather than its
-                        // contents, so REG_BINARY and REG_MULTI_SZ results are not readable from
-                        // the string returned here.
-                        sResult = Convert.ToString(oOutParams.Properties[sValueType].Value);
+                        // REG_MULTI_SZ strings are returned one per line and REG_BINARY bytes as
+                        // hex pairs, e.g. "01-2A-FF".
+                        object oValue = oOutParams.Properties[sValueType].Value;
+                        sResult = oValue is string[] ? String.Join(Environment.NewLine, (string[])oValue)
+                            : oValue is byte[] ? BitConverter.ToString((byte[])oValue) : Convert.ToString(oValue);
                     }
                     else
                     {

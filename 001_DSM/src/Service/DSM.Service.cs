@@ -39,13 +39,14 @@ namespace DSM.Service
         private extern static void OutputDebugString(string lpOutputString);
 
         /// <summary>
-        /// The sEventLog argument is only normalised locally and never stored, so this overload
-        /// always logs to "Application" like the parameterless one.
+        /// Logs to the sEventLog log, or to "Application" like the parameterless one when it is
+        /// null.
         /// </summary>
         public sxDSMEventLogManager(string sEventLog)
         {
             if (sEventLog == null)
                 sEventLog = "Application";
+            _sEventLog = sEventLog;
 
             Init();
         }
@@ -85,7 +86,7 @@ namespace DSM.Service
             MessageBox.Show(sFullSignature);
 
             string sFunction = MethodBase.GetCurrentMethod().ToString();
-            sFunction =  _oStack.GetMethod().Name + _oStack.GetMethod().ReflectedType.DeclaringMethod.ToString();
+            sFunction =  _oStack.GetMethod().Name + _oStack.GetMethod().ReflectedType.ToString();
 
 
             MessageBox.Show(sFullSignature);
@@ -182,9 +183,8 @@ namespace DSM.Service
         {
             string sMessage = string.Empty;
 
-            // Reports the type of the first parameter as the function name and throws on an empty
-            // array.
-            sMessage = "FunctionName: " + arrParam[0].ParameterType.FullName + Environment.NewLine;
+            // The function is the member that declares the parameters; an empty array names none.
+            sMessage = "FunctionName: " + (arrParam.Length > 0 ? arrParam[0].Member.Name : string.Empty) + Environment.NewLine;
 
             foreach (ParameterInfo I in arrParam)
                 sMessage = sMessage + "Parameter: " + I.Name.ToString() + Environment.NewLine;
@@ -203,6 +203,7 @@ namespace DSM.Service
             {
                 RegistryKey oReg = Registry.CurrentUser.CreateSubKey(_sRegPath);
                 _bIsVerbose = Convert.ToBoolean(CalnoRix.General.sxRegFunctions.GetRegValueWithDefault(oReg, VALUE_VERBOSE_DEBUG, 0, RegistryValueKind.DWord));
+                oReg.Close();
 
                 // A nonzero DWord under either hive turns verbose on, and HKEY_CURRENT_USER takes
                 // precedence; HKEY_LOCAL_MACHINE is read only when the user value is zero or
@@ -211,6 +212,7 @@ namespace DSM.Service
                 {
                     oReg = Registry.LocalMachine.CreateSubKey(_sRegPath);
                     _bIsVerbose = Convert.ToBoolean(CalnoRix.General.sxRegFunctions.GetRegValueWithDefault(oReg, VALUE_VERBOSE_DEBUG, 0, RegistryValueKind.DWord));
+                    oReg.Close();
                 }
             }
             catch (System.Exception eError)
