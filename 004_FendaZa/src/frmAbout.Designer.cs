@@ -17,6 +17,8 @@ namespace FendaZa
             {
                 components.Dispose();
             }
+            if (disposing)
+                timerCredits.Dispose();
             base.Dispose(disposing);
         }
 

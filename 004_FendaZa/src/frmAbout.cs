@@ -308,7 +308,9 @@ namespace FendaZa
             {
                 StopStatusTimer(er.Message);
                 dlgShowMessage d = new dlgShowMessage(this.ShowMessageAsync);
-                this.BeginInvoke(d, "An unexpected error occurred while trying to load the webSite." + Environment.NewLine + er.Message, this.FindForm().Text, MessageBoxButtons.OK, MessageBoxIcon.Error, MessageBoxDefaultButton.Button1);
+                // A form closed meanwhile has no handle to queue to: nothing is shown then.
+                if (this.IsHandleCreated)
+                    this.BeginInvoke(d, "An unexpected error occurred while trying to load the webSite." + Environment.NewLine + er.Message, this.FindForm().Text, MessageBoxButtons.OK, MessageBoxIcon.Error, MessageBoxDefaultButton.Button1);
             }
         }
 
@@ -529,7 +531,9 @@ namespace FendaZa
             {
                 StopStatusTimer(er.Message);
                 dlgShowMessage d = new dlgShowMessage(this.ShowMessageAsync);
-                this.BeginInvoke(d, "An unexpected error occurred while trying to load the webSite." + Environment.NewLine + er.Message, this.FindForm().Text, MessageBoxButtons.OK, MessageBoxIcon.Error, MessageBoxDefaultButton.Button1);
+                // A form closed meanwhile has no handle to queue to: nothing is shown then.
+                if (this.IsHandleCreated)
+                    this.BeginInvoke(d, "An unexpected error occurred while trying to load the webSite." + Environment.NewLine + er.Message, this.FindForm().Text, MessageBoxButtons.OK, MessageBoxIcon.Error, MessageBoxDefaultButton.Button1);
             }
         }
 

@@ -170,6 +170,15 @@ public class FendaZaTests
                 return true;
             });
         Assert.Contains(FendaZa.Properties.Resources.sURLCalnoRix, Browser(FendaZa.Properties.Resources.sURLCalnoRix));
+
+        // Feedback (a worker thread) that ends after the About box was closed has no box left to report to.
+        using (var oAbout = new frmAbout(null, oLicense, e_CalnoRixProducts.DSM, ""))
+        {
+            oAbout.Show();
+            oAbout.Close();
+            typeof(frmAbout).GetMethod("GoToFeedBackPage", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(oAbout, null);
+        }
+        Assert.Contains("dsm/feedback", Browser("dsm/feedback"));
     }
 
     [Fact]
