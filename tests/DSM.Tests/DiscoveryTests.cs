@@ -230,14 +230,10 @@ namespace DSM.Tests {
 
 		[Fact]
 		public void RemoteRegistryReadsEachValueTypeAndClearsTheLastError() {
-			NewNetwork();
-			string sFile = Environment.GetEnvironmentVariable("DSM_NETWORK_FILE");
-			XDocument oDoc = XDocument.Load(sFile);
-			oDoc.Descendants("computer").Single(c => (string)c.Attribute("name") == "CORP-PC01").Add(
+			NewNetwork(new XElement("computer", new XAttribute("name", "CORP-PC06"), new XAttribute("address", "127.0.0.15"),
 				new XElement("registryValue", new XAttribute("key", @"SOFTWARE\Test"), new XAttribute("name", "Bin"), new XAttribute("type", "REG_BINARY"), new XAttribute("value", "01 2A FF")),
-				new XElement("registryValue", new XAttribute("key", @"SOFTWARE\Test"), new XAttribute("name", "Multi"), new XAttribute("type", "REG_MULTI_SZ"), new XAttribute("value", "one|two")));
-			oDoc.Save(sFile);
-			var oRegistry = new sxDSMRegistry("CORP-PC01");
+				new XElement("registryValue", new XAttribute("key", @"SOFTWARE\Test"), new XAttribute("name", "Multi"), new XAttribute("type", "REG_MULTI_SZ"), new XAttribute("value", "one|two"))));
+			var oRegistry = new sxDSMRegistry("CORP-PC06");
 			const sxDSMRegistry.RegBaseKey HKLM = sxDSMRegistry.RegBaseKey.HKEY_LOCAL_MACHINE;
 
 			Assert.Null(oRegistry.GetRegValue(HKLM, @"SOFTWARE\Test", "Missing", sxDSMRegistry.RegDataType.REG_SZ));
