@@ -26,7 +26,7 @@ namespace DSM.Console
 
             List<sxDSMBindableMachine> lBindableMachines = new List<sxDSMBindableMachine>();
             
-            sxDSMBindableMachine _oBindableMachine = null;
+            sxDSMBindableMachine oBindableMachine = null;
             foreach (DataRow oRow in Machines.Tables[0].Rows)
             {
                 // Rows with more than five columns are read as full records with SID, duplicate
@@ -35,7 +35,7 @@ namespace DSM.Console
                 // aborts the whole constructor.
                 if (oRow.ItemArray.Length > 5)
                 {
-                    _oBindableMachine = new sxDSMBindableMachine(
+                    oBindableMachine = new sxDSMBindableMachine(
                         oManager,
                         Convert.ToDateTime(oRow["LastConnectionAttempt"]),
                         Convert.ToDateTime(oRow["LastSuccesfulConnection"]),
@@ -52,7 +52,7 @@ namespace DSM.Console
                 }
                 else
                 {
-                    _oBindableMachine = new sxDSMBindableMachine(
+                    oBindableMachine = new sxDSMBindableMachine(
                         oManager,
                         Convert.ToDateTime(oRow["LastConnectionAttempt"]),
                         Convert.ToDateTime(oRow["LastSuccesfulConnection"]),
@@ -62,7 +62,7 @@ namespace DSM.Console
                     
                 }
                
-                lBindableMachines.Add(_oBindableMachine);
+                lBindableMachines.Add(oBindableMachine);
             }
 
             _lBindableSortableMachines = new sxSortableBindingList<sxDSMBindableMachine>(lBindableMachines);

@@ -261,9 +261,7 @@ namespace DSM.Core
         {
             try
             {
-                string sServerName = System.Environment.MachineName;
-
-                _sServer = sServerName.ToUpper();
+                _sServer = System.Environment.MachineName.ToUpper();
 
                 _oSrvCommand = null;
                 _oService = null;
@@ -413,19 +411,17 @@ namespace DSM.Core
                 if (arrFilesToCopy.Length < 1)
                     throw new Exception("No service files found");
 
-                string sFileToExtract;
                 string sDestinationFile;
 
                 foreach (string I in arrFilesToCopy)
                 {
                     if (I.Contains("DSM.Service.exe"))
                     {
-                        sFileToExtract = I;
-                        sDestinationFile = sFullDir + "\\" + Path.GetFileName(sFileToExtract);
+                        sDestinationFile = sFullDir + "\\" + Path.GetFileName(I);
 
                         // Overwrites an existing copy on the target so that a reinstall replaces
                         // the binary.
-                        File.Copy(sFileToExtract, sDestinationFile, true);
+                        File.Copy(I, sDestinationFile, true);
                     }
                 }
             }

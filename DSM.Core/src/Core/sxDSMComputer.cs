@@ -245,7 +245,7 @@ namespace DSM.Core
 
         #region Constructors
         
-        public sxDSMComputer(sxDSMManager oManager,string sComputerName, bool bLogIfNoPing, bool bImpersonate, string sUserName, string sEncryptedPassword, string sDomainName, dsCachedObject oCachedObjectData)
+        public sxDSMComputer(sxDSMManager oManager,string sComputerName, bool bLogIfNoPing, bool bImpersonate, string sUserName, string sPassword, string sDomainName, dsCachedObject oCachedObjectData)
         {
             try
             {
@@ -257,7 +257,7 @@ namespace DSM.Core
                 _bUseLogging = oManager.oEventLogManager != null && oManager.oEventLogManager.bIsVerbose;
                 _bIsValid = !String.IsNullOrEmpty(sComputerName);
                 _sUserName = sUserName;
-                _sPassword = sEncryptedPassword;
+                _sPassword = sPassword;
 
                 // An empty name only returns early when verbose logging is on; otherwise
                 // construction continues with _bIsValid false and later calls fail on the name.
@@ -538,17 +538,17 @@ namespace DSM.Core
                         sOSServicePack = _sOSServicePack;
                     if (_bUseLogging && _oManager.oEventLogManager != null)
                     {
-                        _oManager.oEventLogManager.LogEntry(String.Format("Preparing to set the data on data base for computer: {0}", Convert.ToString(_sComputerName)));
+                        _oManager.oEventLogManager.LogEntry(String.Format("Preparing to set the data on data base for computer: {0}", _sComputerName));
                     }
                     {
                         if (_bUseLogging && _oManager.oEventLogManager != null)
                         {
-                            _oManager.oEventLogManager.LogEntry(String.Format("Try to add [{0} := {1}] parameter to stored procedure usp_SetMachine ", "@MachineName", Convert.ToString(sCompName)));
+                            _oManager.oEventLogManager.LogEntry(String.Format("Try to add [{0} := {1}] parameter to stored procedure usp_SetMachine ", "@MachineName", sCompName));
                         }
                         lstParameters.Add(sxDBAccess.CreateParam(eDBType.SQLServer, "@MachineName", eDBFieldType.String, 50, System.Data.ParameterDirection.Input, sCompName));
                         if (_bUseLogging && _oManager.oEventLogManager != null)
                         {
-                            _oManager.oEventLogManager.LogEntry(String.Format("Try to add [{0} := {1}] parameter to stored procedure usp_SetMachine ", "@DomainName", (sDomainName)));
+                            _oManager.oEventLogManager.LogEntry(String.Format("Try to add [{0} := {1}] parameter to stored procedure usp_SetMachine ", "@DomainName", sDomainName));
                         }
                         lstParameters.Add(sxDBAccess.CreateParam(eDBType.SQLServer, "@DomainName", eDBFieldType.String, 50, System.Data.ParameterDirection.Input, sDomainName));
                         if (_bUseLogging && _oManager.oEventLogManager != null)
@@ -563,19 +563,19 @@ namespace DSM.Core
                         lstParameters.Add(sxDBAccess.CreateParam(eDBType.SQLServer, "@LastSuccesfulConnection", eDBFieldType.DateTime, System.Data.ParameterDirection.Input, _dtLastSuccesfullConnection));
                         if (_bUseLogging && _oManager.oEventLogManager != null)
                         {
-                            _oManager.oEventLogManager.LogEntry(String.Format("Try to add [{0} := {1}] parameter to stored procedure usp_SetMachine ", "@LastError", Convert.ToString(sLastError)));
+                            _oManager.oEventLogManager.LogEntry(String.Format("Try to add [{0} := {1}] parameter to stored procedure usp_SetMachine ", "@LastError", sLastError));
                         }
                         // Int32.MaxValue is used as the size so long error texts, which can
                         // include stack of messages and process output, are not cut.
                         lstParameters.Add(sxDBAccess.CreateParam(eDBType.SQLServer, "@LastError", eDBFieldType.String, Int32.MaxValue , System.Data.ParameterDirection.Input, sLastError));
                         if (_bUseLogging && _oManager.oEventLogManager != null)
                         {
-                            _oManager.oEventLogManager.LogEntry(String.Format("Try to add [{0} := {1}] parameter to stored procedure usp_SetMachine ", "@MachineSid", Convert.ToString(sMachineSid)));
+                            _oManager.oEventLogManager.LogEntry(String.Format("Try to add [{0} := {1}] parameter to stored procedure usp_SetMachine ", "@MachineSid", sMachineSid));
                         }
                         lstParameters.Add(sxDBAccess.CreateParam(eDBType.SQLServer, "@MachineSid", eDBFieldType.String, 70, System.Data.ParameterDirection.Input, sMachineSid));
                         if (_bUseLogging && _oManager.oEventLogManager != null)
                         {
-                            _oManager.oEventLogManager.LogEntry(String.Format("Try to add [{0} := {1}] parameter to stored procedure usp_SetMachine ", "@MachineSusId", Convert.ToString(sMachineSusId)));
+                            _oManager.oEventLogManager.LogEntry(String.Format("Try to add [{0} := {1}] parameter to stored procedure usp_SetMachine ", "@MachineSusId", sMachineSusId));
                         }
                         lstParameters.Add(sxDBAccess.CreateParam(eDBType.SQLServer, "@MachineSusId", eDBFieldType.String, 70, System.Data.ParameterDirection.Input, sMachineSusId));
                         if (_bUseLogging && _oManager.oEventLogManager != null)
@@ -585,12 +585,12 @@ namespace DSM.Core
                         lstParameters.Add(sxDBAccess.CreateParam(eDBType.SQLServer, "@LastLogonTime", eDBFieldType.DateTime, System.Data.ParameterDirection.Input, _dtLastLogonTime));
                         if (_bUseLogging && _oManager.oEventLogManager != null)
                         {
-                            _oManager.oEventLogManager.LogEntry(String.Format("Try to add [{0} := {1}] parameter to stored procedure usp_SetMachine ", "@OS", (sOS)));
+                            _oManager.oEventLogManager.LogEntry(String.Format("Try to add [{0} := {1}] parameter to stored procedure usp_SetMachine ", "@OS", sOS));
                         }
                         lstParameters.Add(sxDBAccess.CreateParam(eDBType.SQLServer, "@OS", eDBFieldType.String, 70, System.Data.ParameterDirection.Input, sOS));
                         if (_bUseLogging && _oManager.oEventLogManager != null)
                         {
-                            _oManager.oEventLogManager.LogEntry(String.Format("Try to add [{0} := {1}] parameter to stored procedure usp_SetMachine ", "@OSServicePack", Convert.ToString(sOSServicePack)));
+                            _oManager.oEventLogManager.LogEntry(String.Format("Try to add [{0} := {1}] parameter to stored procedure usp_SetMachine ", "@OSServicePack", sOSServicePack));
                         }
                         lstParameters.Add(sxDBAccess.CreateParam(eDBType.SQLServer, "@OSServicePack", eDBFieldType.String, 50, System.Data.ParameterDirection.Input, sOSServicePack));
                         if (_bUseLogging && _oManager.oEventLogManager != null)
@@ -672,11 +672,10 @@ namespace DSM.Core
                     }
                     oOptions.Impersonation = ImpersonationLevel.Impersonate;
                     oOptions.Username = this._sUserName;
-                    string _s = this._sPassword;
-                    oOptions.Password = _s;
+                    oOptions.Password = this._sPassword;
                     // The password is assigned before this check, but when it is null the method
                     // returns before any remote connection is made.
-                    if (_s == null)
+                    if (this._sPassword == null)
                     {
                         if (_bUseLogging && _oManager.oEventLogManager != null)
                         {
@@ -903,16 +902,16 @@ namespace DSM.Core
                         {
                             throw new Exception(String.Format("Unable to resolve duplications, PsExecPath: {0}, ExitCode: {1}, Error: {2}.", _sPsExecPath, iExitCode.ToString(), stdError + Environment.NewLine + ex.Message));
                         }
-                        String psWorkStation;
+                        String sNewSidArgs;
                         if (this._bBootAfterChange)
                         {
                             // With /n the tool is asked not to reboot; without it the machine
                             // restarts after the change.
-                            psWorkStation = @"\\" + sComputerName + " -c " + '\"'.ToString() + this._sNewSidPath + '\"'.ToString() + " /a";
+                            sNewSidArgs = @"\\" + sComputerName + " -c " + "\"" + this._sNewSidPath + "\"" + " /a";
                         }
                         else
                         {
-                            psWorkStation = @"\\" + sComputerName + " -c " + '\"'.ToString() + this._sNewSidPath + '\"'.ToString() + " /a /n";
+                            sNewSidArgs = @"\\" + sComputerName + " -c " + "\"" + this._sNewSidPath + "\"" + " /a /n";
                         }
 
                         try
@@ -930,7 +929,7 @@ namespace DSM.Core
                                 _eveRefresh(this, null);
                             }
 
-                            if (!this.RunProcess(_sPsExecPath, psWorkStation, out iExitCode, out stdError, out stdOut))
+                            if (!this.RunProcess(_sPsExecPath, sNewSidArgs, out iExitCode, out stdError, out stdOut))
                             {
                                 string sError2 = String.Empty;
                                 var astrDelimeter = new[] { "\r\n" };

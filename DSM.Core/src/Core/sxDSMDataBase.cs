@@ -520,42 +520,42 @@ namespace DSM.Core
 
             try
             {
-                string temp1;
-                string temp2;
+                string sDomain;
+                string sUser;
 
                 if (string.IsNullOrEmpty(sDomainName))
                 {
-                    temp1 = string.Empty;
+                    sDomain = string.Empty;
                 }
                 else
                 {
-                    temp1 = sDomainName;
+                    sDomain = sDomainName;
                 }
 
                 if (string.IsNullOrEmpty(sUserName))
                 {
-                    temp2 = string.Empty;
+                    sUser = string.Empty;
                 }
                 else
                 {
-                    temp2 = sUserName;
+                    sUser = sUserName;
                 }
 
 
                 // The encrypted text must fit the 50-character @password parameter, or the stored
                 // value is cut short.
-                string temp = oManager.oSEncryptor.Encrypt(sPassword);
-                if (temp == null)
+                string sEncryptedPassword = oManager.oSEncryptor.Encrypt(sPassword);
+                if (sEncryptedPassword == null)
                 {
-                    temp = string.Empty;
+                    sEncryptedPassword = string.Empty;
                 }
 
                 List<DbParameter> lParameters = new List<DbParameter>();
 
-                lParameters.Add(sxDBAccess.CreateParam(eDBType.SQLServer, "@DomainName", eDBFieldType.String, 50, ParameterDirection.Input, temp1));
-                lParameters.Add(sxDBAccess.CreateParam(eDBType.SQLServer, "@userName", eDBFieldType.String, 50, ParameterDirection.Input, temp2));
+                lParameters.Add(sxDBAccess.CreateParam(eDBType.SQLServer, "@DomainName", eDBFieldType.String, 50, ParameterDirection.Input, sDomain));
+                lParameters.Add(sxDBAccess.CreateParam(eDBType.SQLServer, "@userName", eDBFieldType.String, 50, ParameterDirection.Input, sUser));
                 lParameters.Add(sxDBAccess.CreateParam(eDBType.SQLServer, "@Selected", eDBFieldType.Boolean, ParameterDirection.Input, bSelected));
-                lParameters.Add(sxDBAccess.CreateParam(eDBType.SQLServer, "@password", eDBFieldType.String, 50, ParameterDirection.Input, temp));
+                lParameters.Add(sxDBAccess.CreateParam(eDBType.SQLServer, "@password", eDBFieldType.String, 50, ParameterDirection.Input, sEncryptedPassword));
                 lParameters.Add(sxDBAccess.CreateParam(eDBType.SQLServer, "@impersonated", eDBFieldType.Boolean, ParameterDirection.Input, bImpersonated));
 
                 using (oDB = new sxDBAccess(oManager.oSEncryptor.Decrypt(oManager.sConnectionString), eDBType.SQLServer))
@@ -634,12 +634,12 @@ namespace DSM.Core
         public static void CreateDB(sxDSMManager oManager)
         {
             sxDBAccess oDB = null;
-            string temp = oManager.oSEncryptor.Decrypt(oManager.sConnectionString);
+            string sConnectionString = oManager.oSEncryptor.Decrypt(oManager.sConnectionString);
             // Removes "Database=<name>;" so the first connection reaches the server without
             // naming a database that may not exist yet. The match is exact text, so a
             // different spelling, spacing or a missing trailing semicolon leaves the name in
             // place.
-            string sServer = temp.Replace(string.Format("Database={0};", Resources.DataBaseName), string.Empty);
+            string sServer = sConnectionString.Replace(string.Format("Database={0};", Resources.DataBaseName), string.Empty);
             bool bCreated = false;
 
             try
@@ -655,7 +655,7 @@ namespace DSM.Core
 
                 // Tables are created before procedures, and the key before the seeding calls that
                 // follow.
-                using (oDB = new sxDBAccess(temp, eDBType.SQLServer))
+                using (oDB = new sxDBAccess(sConnectionString, eDBType.SQLServer))
                 {
                     oDB.ExecTextCommand(Resources.dbScriptTblDomains);
                     oDB.ExecTextCommand(Resources.dbScriptTblMachine);
@@ -702,8 +702,8 @@ namespace DSM.Core
                     oDB.ExecTextCommand(string.Format(Resources.dbCreateSymmetricKey, Resources.DataBaseName, Resources.sSymmetricKeyName, Resources.sAlgorithmName, oManager.oSEncryptor.Decrypt(Resources.sPasswordForSymmetricKey)));
                     // Seeds two default intervals, numbered 1 and 2, through the temp interval
                     // table.
-                    SetIntervalTemp(temp, Settings.Default.DefaultInterval1.ToString(), Settings.Default.DefaultInterval2.ToString());
-                    ExecSPNonQuery(temp, "usp_SetDefaultArgsForSettings",null);
+                    SetIntervalTemp(sConnectionString, Settings.Default.DefaultInterval1.ToString(), Settings.Default.DefaultInterval2.ToString());
+                    ExecSPNonQuery(sConnectionString, "usp_SetDefaultArgsForSettings",null);
                 }
 
             }

@@ -26,7 +26,7 @@ namespace DSM.Core
 
         private sxImpersonator _oImp;
 
-        private string _sEncPassword;
+        private string _sPassword;
         private dsDomain _oDomain;
         private string _sLastDBError;
         private string _sLastError;
@@ -57,7 +57,7 @@ namespace DSM.Core
                            bool bIsSelected,
                            bool bImpersonated, 
                            string sUserName, 
-                           string sEncPassword, 
+                           string sPassword, 
                            string sLDAPFilter,
                            string sLastError,
                            bool bEnumerateComputers)
@@ -70,7 +70,7 @@ namespace DSM.Core
                 _bImpersonated = bImpersonated;
                 _bIsSelected = bIsSelected;
                 _sFullUserName = sUserName;
-                _sEncPassword = sEncPassword;
+                _sPassword = sPassword;
                 _sLastDBError = sLastError;
                 _sLDAPFilter = sLDAPFilter;
                 
@@ -79,7 +79,7 @@ namespace DSM.Core
                 {
                     // Only created when impersonating a selected domain, so _oImp stays null
                     // otherwise and the finally blocks below skip undo.
-                    _oImp = new sxImpersonator(sShortUserName, sImpersonteDomain, sxImpersonator.StringToSecureString(_sEncPassword));
+                    _oImp = new sxImpersonator(sShortUserName, sImpersonteDomain, sxImpersonator.StringToSecureString(_sPassword));
                 }
 
                 if (bEnumerateComputers)
@@ -121,7 +121,7 @@ namespace DSM.Core
             _bIsSelected = bSelected;
             _bImpersonated = bImpersonated;
             _sFullUserName = sUserName;
-            _sEncPassword = sPassword;
+            _sPassword = sPassword;
         }
 
 #endregion
@@ -189,7 +189,7 @@ namespace DSM.Core
 
         public string sPassword
         {
-            get { return _sEncPassword; }
+            get { return _sPassword; }
         }
 
         public string sFullUserName
@@ -293,12 +293,12 @@ namespace DSM.Core
                 }
 
                 sxDSMComputer oComputer = null;
-                foreach (dsCachedObject sResult in oDomainComputersCache.dictObjectsCache.Values)
+                foreach (dsCachedObject oResult in oDomainComputersCache.dictObjectsCache.Values)
                 {
                     
                     try
                     {
-                        oComputer = new sxDSMComputer(_oManager, sResult.sIndexValue, _bLogIfNoPing, _bImpersonated, _sFullUserName, _sEncPassword, sDomainName, sResult);
+                        oComputer = new sxDSMComputer(_oManager, oResult.sIndexValue, _bLogIfNoPing, _bImpersonated, _sFullUserName, _sPassword, sDomainName, oResult);
                         // A computer with an empty name is neither listed nor saved.
                         if (!string.IsNullOrEmpty(oComputer.sComputerName))
                         {
@@ -313,7 +313,7 @@ namespace DSM.Core
                     catch (Exception ex)
                     {
                         string sError = string.Empty;
-                        sError += "Failed to add " + sResult.sIndexValue + " to ComputersList" + Environment.NewLine +
+                        sError += "Failed to add " + oResult.sIndexValue + " to ComputersList" + Environment.NewLine +
                             "Error was occured:" + ex.Message;
                         if (_bUseLogging && _oManager.oEventLogManager != null)
                         {

@@ -141,7 +141,7 @@ namespace DSM.Core
                 if (_bUseLoggin) { _oEventLogManager.LogEntry("Starting sxSidMonitorManager(sxEventLogManager oEventLogManager)"); }
 
                 _sLastError = string.Empty;
-                _oSEncryptor = new StringEncryptor(EncryptionAlgorithm.Raindeal);
+                _oSEncryptor = new StringEncryptor(EncryptionAlgorithm.Rijndael);
                 _oSEncryptor.sKey = KEY_ENCRYPTION;
                 _oSEncryptor.sVector = VECTOR_ENCRYPTION;
 
@@ -161,10 +161,9 @@ namespace DSM.Core
                 _sLastError = Resources.Error_CannotCreateManagerObj + Environment.NewLine + ex.Message;
                 if (_bUseLoggin)
                 {
-                    string sError = _sLastError;
                     _oEventLogManager.LogEntry((int)e_InfoMessages.ERROR_could_not_create_sxManager_Object,
                                                sxDSMEventLogManager.e_EvntLevels.ERROR, 
-                                               new string[]{sError});
+                                               new string[]{_sLastError});
                 }
                 throw new Exception(_sLastError);
             }
@@ -201,9 +200,7 @@ namespace DSM.Core
             try
             {
                 if (_bUseLoggin) { _oEventLogManager.LogEntry("Trying to get DT: " + sDT); }
-                DateTime dt = Convert.ToDateTime(sxDSMDataBase.GetValueFromSettings(_oSEncryptor.Decrypt(_sConnectionString), sDT));
-
-                return dt;
+                return Convert.ToDateTime(sxDSMDataBase.GetValueFromSettings(_oSEncryptor.Decrypt(_sConnectionString), sDT));
             }
             catch
             {
@@ -538,8 +535,7 @@ namespace DSM.Core
         /// </summary>
         public void EncryptConnectionString()
         {
-            string sEncConnection = _oSEncryptor.Encrypt(_sConnectionString); ;
-            WriteConnectionInReg(sEncConnection);
+            WriteConnectionInReg(_oSEncryptor.Encrypt(_sConnectionString));
         }
 
         /// <summary>
@@ -599,7 +595,7 @@ namespace DSM.Core
             {
                 try
                 {
-                    if (_oEventLogManager != null) { _oEventLogManager.LogEntry(string.Format("Finished to Discover all sids of all configured domains", new object[0])); }
+                    if (_oEventLogManager != null) { _oEventLogManager.LogEntry("Finished to Discover all sids of all configured domains"); }
                     SetRunDiscoverFlag(0);
                 }catch {}
             }

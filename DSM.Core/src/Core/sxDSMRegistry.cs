@@ -156,11 +156,10 @@ namespace DSM.Core
                     }
                     oConnectionOptions.Impersonation = ImpersonationLevel.Impersonate;
                     oConnectionOptions.Username = _sUserName;
-                    string sPass = _sPassword;
-                    oConnectionOptions.Password = sPass;
+                    oConnectionOptions.Password = _sPassword;
                     // The constructor only sets impersonation with a non-empty password, so this
                     // branch is reached only if _sPassword is changed elsewhere in the class.
-                    if (sPass == null)
+                    if (_sPassword == null)
                     {
                         if (_bUseLogging && _oManager != null)
                         {
@@ -254,9 +253,8 @@ namespace DSM.Core
                     }
                     oConnectionOptions.Impersonation = ImpersonationLevel.Impersonate;
                     oConnectionOptions.Username = _sUserName;
-                    string sPass = _sPassword;
-                    oConnectionOptions.Password = sPass;
-                    if (sPass == null)
+                    oConnectionOptions.Password = _sPassword;
+                    if (_sPassword == null)
                     {
                         if (_bUseLogging && _oManager != null)
                         {

@@ -78,8 +78,7 @@ namespace DSM.Service
             // reads from the entry point down to the current method.
             for (int I = oStack.GetFrames().Length - 1; I >= 0; I--)
             {
-                StackFrame StatFra = new StackFrame();
-                StatFra = oStack.GetFrame(I);
+                StackFrame StatFra = oStack.GetFrame(I);
                 sFullSignature += StatFra.GetMethod();
             }
 

@@ -8,11 +8,11 @@ using System.Text;
 namespace CalnoRix.Crypto
 {
     /// <summary>
-    /// The algorithms the encryptor offers (the name is the one the callers use).
+    /// The algorithms the encryptor offers.
     /// </summary>
     public enum EncryptionAlgorithm
     {
-        Raindeal
+        Rijndael
     }
 
     /// <summary>
