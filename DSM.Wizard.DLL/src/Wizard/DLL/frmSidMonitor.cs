@@ -219,13 +219,13 @@ namespace DSM.Wizard.DLL
                 // cleared.
                 if (_lSelectedDomains.Count > arrSelDomains.Length)
                 {
-                    foreach (dsDomain arrUnSelDomain in arrUnSelDomains)
+                    foreach (dsDomain oUnSelDomain in arrUnSelDomains)
                     {
-                        if (!_lUnselectedDomains.ContainsKey(arrUnSelDomain.DomainName))
+                        if (!_lUnselectedDomains.ContainsKey(oUnSelDomain.DomainName))
                         {
-                            _lSelectedDomains[arrUnSelDomain.DomainName].bIsSelected = false;
-                            _lUnselectedDomains.Add(arrUnSelDomain.DomainName, _lSelectedDomains[arrUnSelDomain.DomainName]);
-                            _lSelectedDomains.Remove(arrUnSelDomain.DomainName);
+                            _lSelectedDomains[oUnSelDomain.DomainName].bIsSelected = false;
+                            _lUnselectedDomains.Add(oUnSelDomain.DomainName, _lSelectedDomains[oUnSelDomain.DomainName]);
+                            _lSelectedDomains.Remove(oUnSelDomain.DomainName);
                         }
                     }
                 }
@@ -233,29 +233,29 @@ namespace DSM.Wizard.DLL
                 // checked. They get fresh entries and leave the unselected list.
                 if (_lUnselectedDomains.Count > arrUnSelDomains.Length)
                 {
-                    foreach (dsDomain arrSelDomain in arrSelDomains)
+                    foreach (dsDomain oSelDomain in arrSelDomains)
                     {
-                        if (!_lSelectedDomains.ContainsKey(arrSelDomain.DomainName))
+                        if (!_lSelectedDomains.ContainsKey(oSelDomain.DomainName))
                         {
-                            _lSelectedDomains.Add(arrSelDomain.DomainName, new sxDSMDomain(_oManager, arrSelDomain.DomainName, true, ucPageService1.bImpersonated));
-                            _lUnselectedDomains.Remove(arrSelDomain.DomainName);
+                            _lSelectedDomains.Add(oSelDomain.DomainName, new sxDSMDomain(_oManager, oSelDomain.DomainName, true, ucPageService1.bImpersonated));
+                            _lUnselectedDomains.Remove(oSelDomain.DomainName);
                         }
                     }
                 }
                 // Covers the first visit and any checked domain not yet stored. New entries take
                 // their impersonation flag from the service page.
-                foreach (dsDomain arrSelDomain in arrSelDomains)
+                foreach (dsDomain oSelDomain in arrSelDomains)
                 {
-                    if (!_lSelectedDomains.ContainsKey(arrSelDomain.DomainName))
+                    if (!_lSelectedDomains.ContainsKey(oSelDomain.DomainName))
                     {
-                        _lSelectedDomains.Add(arrSelDomain.DomainName, new sxDSMDomain(_oManager, arrSelDomain.DomainName, true, ucPageService1.bImpersonated));
+                        _lSelectedDomains.Add(oSelDomain.DomainName, new sxDSMDomain(_oManager, oSelDomain.DomainName, true, ucPageService1.bImpersonated));
                     }
                 }
-                foreach (dsDomain arrUnSelDomain in arrUnSelDomains)
+                foreach (dsDomain oUnSelDomain in arrUnSelDomains)
                 {
-                    if (!_lUnselectedDomains.ContainsKey(arrUnSelDomain.DomainName))
+                    if (!_lUnselectedDomains.ContainsKey(oUnSelDomain.DomainName))
                     {
-                        _lUnselectedDomains.Add(arrUnSelDomain.DomainName, new sxDSMDomain(_oManager, arrUnSelDomain.DomainName, false, false));
+                        _lUnselectedDomains.Add(oUnSelDomain.DomainName, new sxDSMDomain(_oManager, oUnSelDomain.DomainName, false, false));
                     }
                 }
 
@@ -449,11 +449,9 @@ namespace DSM.Wizard.DLL
             try
             {
                 DateTime oOut;
-                bool bIsValid;
                 foreach (String interval in ucPageSchedule1.sIntervals)
                 {
-                    bIsValid = DateTime.TryParse(interval, out oOut);
-                    if (!bIsValid)
+                    if (!DateTime.TryParse(interval, out oOut))
                     {
                         DevComponents.DotNetBar.MessageBoxEx.Show("The time: " + interval + " is not valid.", this.FindForm().Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
                         e.Cancel = true;
@@ -465,9 +463,9 @@ namespace DSM.Wizard.DLL
                     // Order matters: the temp domain and interval rows are written before
                     // usp_CopyTempToTblSettings and CopyTblDomains copy them over.
                     dsDomain[] arrUnSelDomains = ucPageDomains1.arrUnChckedDomains;
-                    foreach (dsDomain arrUnSelDomain in arrUnSelDomains)
+                    foreach (dsDomain oUnSelDomain in arrUnSelDomains)
                     {
-                        sxDSMDataBase.SetDomainsTemp(_oManager, arrUnSelDomain.DomainName, false, String.Empty, String.Empty, false);
+                        sxDSMDataBase.SetDomainsTemp(_oManager, oUnSelDomain.DomainName, false, String.Empty, String.Empty, false);
                     }
                     sxDSMDataBase.SetIntervalTemp(_oManager.oSEncryptor.Decrypt(_oManager.sConnectionString), ucPageSchedule1.sIntervals);
                     sxDSMDataBase.ExecEncryptNonQuery(_oManager, "usp_CopyTempToTblSettings", null);
