@@ -23,7 +23,7 @@ namespace FendaZa
         Control control;
         sxProductXML _oProductXML = null;
         string _sCatalogNumber;
-        e_EvaluationType _oEvaliationType;
+        e_EvaluationType _eEvaluationType;
         internal delegate void dlgGoToDownloadURL();
         internal delegate void dlgCloseForm();
         internal delegate void dlgSetAnimation(bool bAnimation);
@@ -293,7 +293,7 @@ namespace FendaZa
             }
         }
 
-        internal frmUpdate(Image imgBackground, int iCatalogNumber, sxLicenseData oLicenseData, e_EvaluationType oProductType)
+        internal frmUpdate(Image imgBackground, int iCatalogNumber, sxLicenseData oLicenseData, e_EvaluationType eEvaluationType)
             : this(oLicenseData)
         {
             try
@@ -303,7 +303,7 @@ namespace FendaZa
                     this.BackgroundImage = imgBackground;
                 }
                 _sCatalogNumber = iCatalogNumber.ToString();
-                _oEvaliationType = oProductType;
+                _eEvaluationType = eEvaluationType;
             }
             catch (Exception exp)
             {
@@ -363,7 +363,7 @@ namespace FendaZa
                 string sAnnouncementsStatus, sUpdateStatus;
                 // Freeware keeps one combined value, announcementsAndUpdateFlag, and hides the
                 // second checkbox; other types keep announcementsFlag and updatesFlag separately.
-                if (_oEvaliationType == e_EvaluationType.FREEWARE)
+                if (_eEvaluationType == e_EvaluationType.FREEWARE)
                 {
                     Microsoft.Win32.RegistryKey rgKey;
                     rgKey = Microsoft.Win32.Registry.CurrentUser.CreateSubKey("Software\\CalnoRix\\Announcement\\" + Application.ProductName);
@@ -442,7 +442,7 @@ namespace FendaZa
                 Microsoft.Win32.RegistryKey rgKey = Microsoft.Win32.Registry.CurrentUser.CreateSubKey("Software\\CalnoRix\\Announcement\\" + Application.ProductName);
                 if (rgKey != null)
                 {
-                    if (_oEvaliationType == e_EvaluationType.FREEWARE)
+                    if (_eEvaluationType == e_EvaluationType.FREEWARE)
                     {
                         sAnnouncementsStatus = (string)rgKey.GetValue("announcementsAndUpdateFlag");
                         bool bAnnountcementsFlag = System.Convert.ToBoolean(sAnnouncementsStatus);
@@ -479,7 +479,7 @@ namespace FendaZa
                 {
                     rgKey = Microsoft.Win32.Registry.CurrentUser.CreateSubKey("Software\\CalnoRix\\Announcement\\" + Application.ProductName);
 
-                    if (_oEvaliationType != e_EvaluationType.FREEWARE)
+                    if (_eEvaluationType != e_EvaluationType.FREEWARE)
                     {
                         bool bUpdateStatus = this.checkBoxXDisable_2.Checked;
                         rgKey.SetValue("updatesFlag", System.Convert.ToString(bUpdateStatus), Microsoft.Win32.RegistryValueKind.String);
