@@ -159,7 +159,7 @@ namespace DSM.Wizard.DLL
                     MessageBoxEx.Show(Properties.Resources.Error_SettingNotSaved, this.Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
                     return;
                 }
-                if (SaveSettings() && ucTabsDomains1.bAllowSaving == true)
+                if (SaveSettings())
                 {
                     // Set before the Close below so FormClosing does not ask about closing without
                     // saving.
